@@ -1,0 +1,6 @@
+namespace Quatania.CDFoundationMix
+{
+	public interface ICDObjectMgd
+	{
+	}
+}
