@@ -526,7 +526,6 @@ namespace Quatania.ge_exp
                 }
                 else
                 {
-                    returnVal = true;
                     _originGeoidCode = myDlg.Geoidcode;
                     _originGeoidGridfullpath = myDlg.Gridfullpath;
                     _originGeoidDesc = myDlg.OriginGeoidDesc;

@@ -1,0 +1,194 @@
+// Stand-in for the CAD program itself: loads the drawing, reads the command line from standard
+// input (NETLOAD, the loaded plug-ins' commands, answers to prompts and to dialogs), writes the
+// drawing back after each command. No engine, no graphics: see README.md, "The host".
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Linq;
+using System.Reflection;
+using System.Windows.Forms;
+using Autodesk.AutoCAD.Runtime;
+
+namespace CadHost
+{
+    public static class Host
+    {
+        public static Drawing Dwg = new Drawing();
+        public static TextReader In = Console.In;
+        public static TextWriter Out = Console.Out;
+        private static readonly Dictionary<string, MethodInfo> commands = new Dictionary<string, MethodInfo>(StringComparer.OrdinalIgnoreCase);
+        private static readonly Dictionary<Type, object> instances = new Dictionary<Type, object>();
+        private static Timer dialogTimer;
+
+        [STAThread]
+        public static int Main(string[] args)
+        {
+            Open(args.Length > 0 ? args[0] : "drawing.xml");
+            Run(Console.In);
+            return 0;
+        }
+
+        public static void Open(string path)
+        {
+            Dwg = Drawing.Load(Path.GetFullPath(path));
+            Selection.Register();
+            if (dialogTimer == null)
+            {
+                dialogTimer = new Timer { Interval = 50 };
+                dialogTimer.Tick += DialogTick;
+                dialogTimer.Start();
+            }
+        }
+
+        /// <summary>Esegue le righe di comando fino alla fine dell'input.</summary>
+        public static void Run(TextReader input)
+        {
+            In = input;
+            string line;
+            while ((line = In.ReadLine()) != null)
+            {
+                line = line.Trim();
+                if (line.Length == 0 || line.StartsWith("#"))
+                    continue;
+                if (line.Equals("QUIT", StringComparison.OrdinalIgnoreCase))
+                    break;
+                Command(line);
+            }
+        }
+
+        public static void Command(string line)
+        {
+            string[] w = line.Split(new[] { ' ' }, 2);
+            MethodInfo m;
+            Out.WriteLine("Comando: " + line);
+            if (w[0].Equals("NETLOAD", StringComparison.OrdinalIgnoreCase) && w.Length > 1)
+                NetLoad(w[1].Trim().Trim('"'));
+            else if (commands.TryGetValue(w[0], out m))
+            {
+                try
+                {
+                    object target = null;
+                    if (!m.IsStatic && !instances.TryGetValue(m.DeclaringType, out target))
+                        instances[m.DeclaringType] = target = Activator.CreateInstance(m.DeclaringType);
+                    m.Invoke(target, null);
+                }
+                catch (TargetInvocationException ex)
+                {
+                    Out.WriteLine("Errore: " + ex.InnerException);
+                }
+                Dwg.Save();
+            }
+            else
+                Out.WriteLine("Comando sconosciuto: \"" + w[0] + "\"");
+        }
+
+        public static void NetLoad(string path)
+        {
+            Assembly asm = Assembly.LoadFrom(Path.GetFullPath(path));
+            foreach (Type t in asm.GetTypes())
+                foreach (MethodInfo m in t.GetMethods(BindingFlags.Public | BindingFlags.Static | BindingFlags.Instance))
+                    foreach (CommandMethodAttribute a in m.GetCustomAttributes(typeof(CommandMethodAttribute), false))
+                    {
+                        commands[a.GlobalName] = m;
+                        Out.WriteLine("Comando caricato: " + a.GlobalName);
+                    }
+        }
+
+        /// <summary>Mostra un prompt e legge la risposta; null se annullato (riga vuota o fine input).</summary>
+        public static string Prompt(string message)
+        {
+            Out.Write(message);
+            string line = In.ReadLine();
+            Out.WriteLine(line ?? "");
+            return string.IsNullOrWhiteSpace(line) ? null : line.Trim();
+        }
+
+        public static void Message(string message)
+        {
+            Out.Write(message);
+        }
+
+        // Dialoghi modali: ogni riga di input risponde al dialogo aperto.
+        // "nome=valore" imposta un controllo, "nome" preme un pulsante (per nome o testo),
+        // una riga vuota lo chiude con Annulla. Nella finestra di salvataggio la riga è il nome del file.
+        private static void DialogTick(object sender, EventArgs e)
+        {
+            Form dlg = Application.OpenForms.Cast<Form>().LastOrDefault(f => f.Modal && f.Visible);
+            if (dlg == null)
+                return;
+            dialogTimer.Stop();
+            try
+            {
+                Out.WriteLine("[" + dlg.Text + "] " + DialogText(dlg));
+                string line = In.ReadLine();
+                Out.WriteLine("> " + line);
+                if (string.IsNullOrWhiteSpace(line))
+                    dlg.DialogResult = DialogResult.Cancel;
+                else
+                    Answer(dlg, line.Trim());
+            }
+            finally
+            {
+                dialogTimer.Start();
+            }
+        }
+
+        private static string DialogText(Form dlg)
+        {
+            FieldInfo msg = dlg.GetType().GetField("msgbox_text", BindingFlags.NonPublic | BindingFlags.Instance);
+            if (msg != null)
+                return (string)msg.GetValue(dlg);
+            return string.Join(" | ", All(dlg).Where(c => c is Button || c is Label).Select(c => c.Text.Replace("&", "")));
+        }
+
+        private static IEnumerable<Control> All(Control parent)
+        {
+            foreach (Control c in parent.Controls)
+            {
+                yield return c;
+                foreach (Control cc in All(c))
+                    yield return cc;
+            }
+        }
+
+        private static void Answer(Form dlg, string line)
+        {
+            FieldInfo owner = dlg.GetType().GetField("owner", BindingFlags.NonPublic | BindingFlags.Instance);
+            FileDialog fd = owner == null ? null : owner.GetValue(dlg) as FileDialog;
+            if (fd != null)
+            {
+                ((ComboBox)Private(fd, "fileNameComboBox")).Text = line;
+                ((Button)Private(fd, "openSaveButton")).PerformClick();
+                return;
+            }
+            int eq = line.IndexOf('=');
+            string name = eq < 0 ? line : line.Substring(0, eq);
+            Control c = All(dlg).FirstOrDefault(x => x.Name.Equals(name, StringComparison.OrdinalIgnoreCase))
+                ?? All(dlg).FirstOrDefault(x => x.Text.Replace("&", "").Equals(name, StringComparison.OrdinalIgnoreCase));
+            if (c == null)
+                Out.WriteLine("Controllo non trovato: " + name);
+            else if (eq < 0)
+            {
+                if (c is Button)
+                    ((Button)c).PerformClick();
+                else if (c is CheckBox)
+                    ((CheckBox)c).Checked = !((CheckBox)c).Checked;
+            }
+            else
+            {
+                string value = line.Substring(eq + 1);
+                if (c is ComboBox && ((ComboBox)c).DropDownStyle == ComboBoxStyle.DropDownList)
+                    ((ComboBox)c).SelectedIndex = ((ComboBox)c).FindStringExact(value);
+                else if (c is CheckBox)
+                    ((CheckBox)c).Checked = value == "1" || value.Equals("true", StringComparison.OrdinalIgnoreCase);
+                else
+                    c.Text = value;
+            }
+        }
+
+        private static object Private(object o, string field)
+        {
+            return typeof(FileDialog).GetField(field, BindingFlags.NonPublic | BindingFlags.Instance).GetValue(o);
+        }
+    }
+}
