@@ -19,6 +19,7 @@ namespace CadHost
         private static readonly Dictionary<string, MethodInfo> commands = new Dictionary<string, MethodInfo>(StringComparer.OrdinalIgnoreCase);
         private static readonly Dictionary<Type, object> instances = new Dictionary<Type, object>();
         private static Timer dialogTimer;
+        private static bool pending;
 
         [STAThread]
         public static int Main(string[] args)
@@ -114,31 +115,26 @@ namespace CadHost
         private static void DialogTick(object sender, EventArgs e)
         {
             Form dlg = Application.OpenForms.Cast<Form>().LastOrDefault(f => f.Modal && f.Visible);
-            if (dlg == null)
+            if (dlg == null || pending)
                 return;
             dialogTimer.Stop();
-            try
+            Out.WriteLine("[" + dlg.Text + "] " + DialogText(dlg));
+            string line = In.ReadLine();
+            Out.WriteLine("> " + line);
+            dialogTimer.Start();
+            if (string.IsNullOrWhiteSpace(line))
+                dlg.DialogResult = DialogResult.Cancel;
+            else  // fuori dal Tick, perché la risposta può aprire un altro dialogo
             {
-                Out.WriteLine("[" + dlg.Text + "] " + DialogText(dlg));
-                string line = In.ReadLine();
-                Out.WriteLine("> " + line);
-                if (string.IsNullOrWhiteSpace(line))
-                    dlg.DialogResult = DialogResult.Cancel;
-                else
-                    Answer(dlg, line.Trim());
-            }
-            finally
-            {
-                dialogTimer.Start();
+                pending = true;
+                dlg.BeginInvoke(new Action(() => { pending = false; Answer(dlg, line.Trim()); }));
             }
         }
 
         private static string DialogText(Form dlg)
         {
             FieldInfo msg = dlg.GetType().GetField("msgbox_text", BindingFlags.NonPublic | BindingFlags.Instance);
-            if (msg != null)
-                return (string)msg.GetValue(dlg);
-            return string.Join(" | ", All(dlg).Where(c => c is Button || c is Label).Select(c => c.Text.Replace("&", "")));
+            return (msg == null ? "" : msg.GetValue(dlg) + " ") + string.Join(" | ", All(dlg).Where(c => c is Button || c is Label).Select(c => c.Text.Replace("&", "")));
         }
 
         private static IEnumerable<Control> All(Control parent)
@@ -163,8 +159,9 @@ namespace CadHost
             }
             int eq = line.IndexOf('=');
             string name = eq < 0 ? line : line.Substring(0, eq);
-            Control c = All(dlg).FirstOrDefault(x => x.Name.Equals(name, StringComparison.OrdinalIgnoreCase))
-                ?? All(dlg).FirstOrDefault(x => x.Text.Replace("&", "").Equals(name, StringComparison.OrdinalIgnoreCase));
+            List<Control> all = All(dlg).ToList();
+            Control c = all.FirstOrDefault(x => x.Name.Equals(name, StringComparison.OrdinalIgnoreCase))
+                ?? all.FirstOrDefault(x => x.Text.Replace("&", "").Equals(name, StringComparison.OrdinalIgnoreCase));
             if (c == null)
                 Out.WriteLine("Controllo non trovato: " + name);
             else if (eq < 0)
