@@ -3,7 +3,6 @@ using System.Globalization;
 using System.IO;
 using System.Linq;
 using System.Xml.Linq;
-using CadHost;
 using Xunit;
 
 namespace Quatania.Tests
@@ -12,17 +11,13 @@ namespace Quatania.Tests
     public class KmlExportTests : IDisposable
     {
         private static readonly XNamespace K = "http://www.opengis.net/kml/2.2";
-        private readonly string dir = Path.Combine(Path.GetTempPath(), "kmltest" + Guid.NewGuid().ToString("N"));
+        private readonly string dir = HostSession.Dir("kmltest");
         private string Kml { get { return Path.Combine(dir, "out.kml"); } }
-
-        public KmlExportTests()
-        {
-            Directory.CreateDirectory(dir);
-        }
 
         public void Dispose()
         {
             File.Delete("Language.set");
+            HostSession.End();
             Directory.Delete(dir, true);
         }
 
@@ -31,12 +26,8 @@ namespace Quatania.Tests
         {
             string dwg = Path.Combine(dir, "dis.xml");
             File.WriteAllText(dwg, "<drawing>" + entities + "</drawing>");
-            StringWriter output = new StringWriter();
-            Host.Out = output;
-            Host.Open(dwg);
             string main = typeof(Quatania.ge_exp.Main).Assembly.Location;
-            Host.Run(new StringReader(string.Join("\n", new[] { "NETLOAD " + main, "GE_EXP" }.Concat(answers)) + "\n"));
-            return output.ToString();
+            return HostSession.Run(dwg, new[] { "NETLOAD " + main, "GE_EXP" }.Concat(answers).ToArray());
         }
 
         private string[] Ok(string quota = "Assoluta")

@@ -6,10 +6,8 @@ using System.Windows.Forms;
 using System.Drawing;
 using System.Globalization;
 
-using Quatania.Utility;
 using Quatania.CDBIM_Materials;
 using AcColor = Autodesk.AutoCAD.Colors.Color;
-using CDPR.Global;
 
 namespace Quatania.PaletteNets
 {

@@ -40,6 +40,12 @@ namespace CadHost
         }
     }
 
+    public class Layer
+    {
+        public bool On = true;
+        public Dictionary<string, List<object>> XData = new Dictionary<string, List<object>>();
+    }
+
     public class Drawing
     {
         private static readonly string[] Own = { "type", "handle", "layer", "color", "alpha" };
@@ -49,7 +55,8 @@ namespace CadHost
 
         public string Path;
         public List<DwgEntity> Entities = new List<DwgEntity>();
-        public Dictionary<string, bool> Layers = new Dictionary<string, bool>();
+        public Dictionary<string, Layer> Layers = new Dictionary<string, Layer>();
+        public Dictionary<string, string> Linetypes = new Dictionary<string, string>();
         private int nextHandle = 0x100;
 
         public DwgEntity Find(string handle)
@@ -62,7 +69,7 @@ namespace CadHost
             if (string.IsNullOrEmpty(e.Handle))
                 e.Handle = (nextHandle++).ToString("X");
             if (!Layers.ContainsKey(e.Layer))
-                Layers[e.Layer] = true;
+                Layers[e.Layer] = new Layer();
             Entities.Add(e);
             return e;
         }
@@ -74,7 +81,9 @@ namespace CadHost
                 return d;
             XElement root = XElement.Load(path);
             foreach (XElement l in root.Elements("layer"))
-                d.Layers[(string)l.Attribute("name")] = (string)l.Attribute("on") != "0";
+                d.Layers[(string)l.Attribute("name")] = new Layer { On = (string)l.Attribute("on") != "0", XData = ReadXData(l) };
+            foreach (XElement l in root.Elements("linetype"))
+                d.Linetypes[(string)l.Attribute("name")] = (string)l.Attribute("description") ?? "";
             foreach (XElement x in root.Elements("entity"))
             {
                 DwgEntity e = new DwgEntity
@@ -93,9 +102,7 @@ namespace CadHost
                 e.Vertices = x.Elements("v").Select(ReadPt).ToList();
                 foreach (XElement lp in x.Elements("loop"))
                     e.Loops.Add(new HatchLoop { Type = (int?)lp.Attribute("type") ?? 7, Pts = lp.Elements("v").Select(ReadPt).ToList() });
-                foreach (XElement xd in x.Elements("xdata"))
-                    e.XData[(string)xd.Attribute("app")] = xd.Elements().Select(v => v.Name == "i" ? (object)int.Parse(v.Value)
-                        : v.Name == "r" ? (object)double.Parse(v.Value, CultureInfo.InvariantCulture) : v.Value).ToList();
+                e.XData = ReadXData(x);
                 d.Add(e);
                 int h;
                 if (int.TryParse(e.Handle, NumberStyles.HexNumber, null, out h) && h >= d.nextHandle)
@@ -107,16 +114,28 @@ namespace CadHost
         public void Save()
         {
             XElement root = new XElement("drawing",
-                Layers.Select(l => new XElement("layer", new XAttribute("name", l.Key), new XAttribute("on", l.Value ? 1 : 0))),
+                Linetypes.Select(l => new XElement("linetype", new XAttribute("name", l.Key), new XAttribute("description", l.Value))),
+                Layers.Select(l => new XElement("layer", new XAttribute("name", l.Key), new XAttribute("on", l.Value.On ? 1 : 0), WriteXData(l.Value.XData))),
                 Entities.Select(e => new XElement("entity",
                     new XAttribute("type", e.Type), new XAttribute("handle", e.Handle), new XAttribute("layer", e.Layer),
                     new XAttribute("color", string.Join(",", e.Color)), new XAttribute("alpha", e.Alpha),
                     e.Props.Select(p => new XAttribute(p.Key, p.Value)),
                     e.Vertices.Select(WritePt),
                     e.Loops.Select(l => new XElement("loop", new XAttribute("type", l.Type), l.Pts.Select(WritePt))),
-                    e.XData.Select(xd => new XElement("xdata", new XAttribute("app", xd.Key),
-                        xd.Value.Select(v => new XElement(v is int ? "i" : v is double ? "r" : "s", Fmt(v))))))));
+                    WriteXData(e.XData))));
             root.Save(Path);
+        }
+
+        private static Dictionary<string, List<object>> ReadXData(XElement x)
+        {
+            return x.Elements("xdata").ToDictionary(xd => (string)xd.Attribute("app"), xd => xd.Elements().Select(v => v.Name == "i" ? (object)int.Parse(v.Value)
+                : v.Name == "r" ? (object)double.Parse(v.Value, CultureInfo.InvariantCulture) : v.Value).ToList());
+        }
+
+        private static IEnumerable<XElement> WriteXData(Dictionary<string, List<object>> xdata)
+        {
+            return xdata.Select(xd => new XElement("xdata", new XAttribute("app", xd.Key),
+                xd.Value.Select(v => new XElement(v is int ? "i" : v is double ? "r" : "s", Fmt(v)))));
         }
 
         private static string Fmt(object v)

@@ -8,12 +8,18 @@ using System.Linq;
 using System.Reflection;
 using System.Windows.Forms;
 using Autodesk.AutoCAD.Runtime;
+using AcadApp = Autodesk.AutoCAD.ApplicationServices.Core.Application;
 
 namespace CadHost
 {
     public static class Host
     {
-        public static Drawing Dwg = new Drawing();
+        public static bool Started;
+        public static Dictionary<string, object> SysVars = new Dictionary<string, object>();
+        /// <summary>Comandi mandati in esecuzione dai plug-in, eseguiti alla fine del comando corrente.</summary>
+        public static List<string> Pending = new List<string>();
+        /// <summary>Centro (x, y) e ampiezza della vista dopo l'ultimo zoom.</summary>
+        public static double[] View;
         public static TextReader In = Console.In;
         public static TextWriter Out = Console.Out;
         private static readonly Dictionary<string, MethodInfo> commands = new Dictionary<string, MethodInfo>(StringComparer.OrdinalIgnoreCase);
@@ -29,9 +35,17 @@ namespace CadHost
             return 0;
         }
 
+        /// <summary>Il disegno del documento attivo.</summary>
+        public static Drawing Dwg
+        {
+            get { return AcadApp.DocumentManager.MdiActiveDocument?.Dwg; }
+        }
+
+        /// <summary>Apre un disegno e ne fa il documento attivo.</summary>
         public static void Open(string path)
         {
-            Dwg = Drawing.Load(Path.GetFullPath(path));
+            Started = true;
+            AcadApp.DocumentManager.Open(Drawing.Load(Path.GetFullPath(path)));
             Selection.Register();
             if (dialogTimer == null)
             {
@@ -62,8 +76,19 @@ namespace CadHost
             string[] w = line.Split(new[] { ' ' }, 2);
             MethodInfo m;
             Out.WriteLine("Comando: " + line);
+            string arg = w.Length > 1 ? w[1].Trim().Trim('"') : "";
             if (w[0].Equals("NETLOAD", StringComparison.OrdinalIgnoreCase) && w.Length > 1)
-                NetLoad(w[1].Trim().Trim('"'));
+                NetLoad(arg);
+            else if (w[0].Equals("OPEN", StringComparison.OrdinalIgnoreCase) && w.Length > 1)
+                Open(arg);
+            else if (w[0].Equals("CLOSE", StringComparison.OrdinalIgnoreCase))
+            {
+                if (Dwg != null)
+                    AcadApp.DocumentManager.Close();
+                return;
+            }
+            else if (Ui.Run(w[0].ToUpperInvariant(), arg))
+                Application.DoEvents();
             else if (commands.TryGetValue(w[0], out m))
             {
                 try
@@ -77,10 +102,15 @@ namespace CadHost
                 {
                     Out.WriteLine("Errore: " + ex.InnerException);
                 }
-                Dwg.Save();
+                Application.DoEvents();
+                AcadApp.DocumentManager.MdiActiveDocument?.RaiseCommandEnded(w[0].ToUpperInvariant());
             }
             else
+            {
                 Out.WriteLine("Comando sconosciuto: \"" + w[0] + "\"");
+                return;
+            }
+            Dwg?.Save();
         }
 
         public static void NetLoad(string path)

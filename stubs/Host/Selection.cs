@@ -42,7 +42,7 @@ namespace CadHost
             if (answer == null)
                 return 0;
             List<DwgEntity> sel = answer.Equals("ALL", StringComparison.OrdinalIgnoreCase)
-                ? Host.Dwg.Entities.Where(e => Host.Dwg.Layers[e.Layer]).ToList()
+                ? Host.Dwg.Entities.Where(e => Host.Dwg.Layers[e.Layer].On).ToList()
                 : answer.Split(new[] { ' ', ',' }, StringSplitOptions.RemoveEmptyEntries).Select(Host.Dwg.Find).Where(e => e != null).ToList();
             int size = Marshal.SizeOf(typeof(Punto));
             structPtr = Marshal.AllocCoTaskMem(PointersOffset + Kinds.Length * IntPtr.Size);
