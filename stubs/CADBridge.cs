@@ -143,7 +143,7 @@ namespace Quatania.CADInterfaceMgd
         internal static readonly Dictionary<string, int> Types = new Dictionary<string, int>
         {
             { "POLYLINE2D", 10022 }, { "INSERT", 10032 }, { "HATCH", GraphicalTypeMgd.HATCH }, { "TEXT", 10012 },
-            { "POLYLINE3D", 10024 }, { "LWPOLYLINE", 10026 }, { "3DSOLID", 10052 },
+            { "POLYLINE3D", 10024 }, { "LWPOLYLINE", 10026 }, { "3DSOLID", 10062 },
         };
         // famiglia delle copie (GetCopiaAs) e dei tipi delle polilinee create
         internal static readonly Dictionary<int, string> Copies = new Dictionary<int, string>

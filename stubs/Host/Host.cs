@@ -87,7 +87,7 @@ namespace CadHost
                     AcadApp.DocumentManager.Close();
                 return;
             }
-            else if (Ui.Run(w[0].ToUpperInvariant(), arg))
+            else if (Ui.Run(w[0].ToUpperInvariant(), arg) || Editing.Run(w[0].ToUpperInvariant(), arg))
                 Application.DoEvents();
             else if (commands.TryGetValue(w[0], out m))
             {
