@@ -89,6 +89,13 @@ namespace Quatania.CADInterfaceMgd
         void Erase();
     }
 
+    /// <summary>Chi vuole sapere delle modifiche dell'utente alle entità: evento 0 cancellata (o
+    /// ripristinata da U), 1 copiata (la copia), 2 modificata; cmd il comando del CAD.</summary>
+    public interface IUpdateObserverMgd
+    {
+        void Update(IEntityIDMgd id, int evento, string cmd);
+    }
+
     public interface IPolylineIDMgd
     {
         void GetVertexes(CADDatoArrayMgd dati);
@@ -119,6 +126,8 @@ namespace Quatania.CADInterfaceMgd
         int GetString(string msg, out string value);
         int GetReal(string msg, out double value);
         void Zoom(Point3DMgd min, Point3DMgd max);
+        void AddUpdateObserver(IUpdateObserverMgd observer, string xdataApp);
+        void RemoveUpdateObserver(IUpdateObserverMgd observer);
     }
 
     public interface ITableRecordIDMgd
@@ -324,6 +333,23 @@ namespace Quatania.CADInterfaceMgd
 
     internal class GeneralUtils : IGeneralUtilsMgd
     {
+        // gli osservatori, ciascuno con l'applicazione dei dati estesi delle entità che segue
+        private static readonly List<KeyValuePair<IUpdateObserverMgd, string>> observers = new List<KeyValuePair<IUpdateObserverMgd, string>>();
+
+        public void AddUpdateObserver(IUpdateObserverMgd observer, string xdataApp) { observers.Add(new KeyValuePair<IUpdateObserverMgd, string>(observer, xdataApp)); }
+
+        public void RemoveUpdateObserver(IUpdateObserverMgd observer) { observers.RemoveAll(o => o.Key == observer); }
+
+        /// <summary>Avvisa gli osservatori che seguono i dati estesi dell'entità; un errore di uno è stampato.</summary>
+        public static void Notify(DwgEntity e, int evento, string cmd)
+        {
+            foreach (KeyValuePair<IUpdateObserverMgd, string> o in observers.Where(o => e.XData.ContainsKey(o.Value)).ToList())
+            {
+                try { o.Key.Update(new EntityID(e), evento, cmd); }
+                catch (System.Exception ex) { Host.Out.WriteLine("Errore: " + ex); }
+            }
+        }
+
         public void Prompt(string msg) { Host.Message(msg); }
 
         public void SendToExecute(string cmd) { Host.Pending.Add(cmd.Trim().TrimStart('_')); }

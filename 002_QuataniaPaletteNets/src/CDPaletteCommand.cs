@@ -1,13 +1,16 @@
 using System.Drawing;
 using Autodesk.AutoCAD.ApplicationServices;
 using Autodesk.AutoCAD.Runtime;
+using Quatania.CADFactoryMgd;
+using Quatania.CADInterfaceMgd;
 using Quatania.CDPalette;
 using AcadApp = Autodesk.AutoCAD.ApplicationServices.Core.Application;
 
 namespace Quatania.PaletteNets
 {
     /// <summary>
-    /// Comando che apre la palette delle reti tecnologiche; colori e finestra principale per le form.
+    /// Comando che apre la palette delle reti tecnologiche e la registra presso il CAD come osservatore
+    /// delle modifiche; colori e finestra principale per le form.
     /// </summary>
     public static class CDPaletteCommand
     {
@@ -33,11 +36,17 @@ namespace Quatania.PaletteNets
             TranslationManager diz = new TranslationManager();
             diz.CreateDictionary();
             Document dwg = AcadApp.DocumentManager.MdiActiveDocument;
+            IGeneralUtilsMgd gu = CADFactory.GetGeneralUtils();
+            // la palette tolta non segue più le modifiche del disegno
+            if (palette != null)
+                gu.RemoveUpdateObserver(palette);
             palette = new CDPaletteReti(diz, dwg, true);
             ps = new CDPaletteSet(palette.PaletteName);
             ps.Add(palette.PaletteName, palette);
             palette.PaletteSet = ps;
             ps.Visible = true;
+            // il CAD avvisa la palette delle modifiche dell'utente agli elementi delle reti (Update)
+            gu.AddUpdateObserver(palette, CdNetManager.APP_NETWORKS);
         }
 
         // Il programma ospite qui non ha una finestra principale da abilitare o attivare.

@@ -22,7 +22,7 @@ using Quatania.GenericDatoMgd;
 
 namespace Quatania.PaletteNets
 {
-    public class CDPaletteReti : UserControl, ICDPaletteSet
+    public class CDPaletteReti : UserControl, ICDPaletteSet, IUpdateObserverMgd
     {
         private Document dwg = null;
         private TranslationManager diz = null;

@@ -58,6 +58,8 @@ namespace CadHost
         public Dictionary<string, Layer> Layers = new Dictionary<string, Layer>();
         public Dictionary<string, string> Linetypes = new Dictionary<string, string>();
         private int nextHandle = 0x100;
+        /// <summary>Il disegno (XML) prima di ciascuno dei comandi che lo hanno cambiato, l'ultimo in cima (per U).</summary>
+        public Stack<string> Undo = new Stack<string>();
 
         public DwgEntity Find(string handle)
         {
@@ -77,53 +79,74 @@ namespace CadHost
         public static Drawing Load(string path)
         {
             Drawing d = new Drawing { Path = path };
-            if (!System.IO.File.Exists(path))
-                return d;
-            XElement root = XElement.Load(path);
+            if (System.IO.File.Exists(path))
+                d.Read(XElement.Load(path));
+            return d;
+        }
+
+        /// <summary>Sostituisce il contenuto del disegno con quello dato (per U); gli handle nuovi restano oltre i vecchi.</summary>
+        public void Read(XElement root)
+        {
+            Entities.Clear();
+            Layers.Clear();
+            Linetypes.Clear();
             foreach (XElement l in root.Elements("layer"))
-                d.Layers[(string)l.Attribute("name")] = new Layer { On = (string)l.Attribute("on") != "0", XData = ReadXData(l) };
+                Layers[(string)l.Attribute("name")] = new Layer { On = (string)l.Attribute("on") != "0", XData = ReadXData(l) };
             foreach (XElement l in root.Elements("linetype"))
-                d.Linetypes[(string)l.Attribute("name")] = (string)l.Attribute("description") ?? "";
+                Linetypes[(string)l.Attribute("name")] = (string)l.Attribute("description") ?? "";
             foreach (XElement x in root.Elements("entity"))
             {
-                DwgEntity e = new DwgEntity
-                {
-                    Type = ((string)x.Attribute("type")).ToUpperInvariant(),
-                    Handle = (string)x.Attribute("handle"),
-                    Layer = (string)x.Attribute("layer") ?? "0",
-                    Alpha = (int?)x.Attribute("alpha") ?? 255,
-                };
-                string col = (string)x.Attribute("color");
-                if (col != null)
-                    e.Color = col.Contains(",") ? col.Split(',').Select(int.Parse).ToArray()
-                        : (int.Parse(col) >= 1 && int.Parse(col) <= 7 ? Aci[int.Parse(col) - 1] : new[] { 128, 128, 128 });
-                foreach (XAttribute a in x.Attributes().Where(a => !Own.Contains(a.Name.LocalName)))
-                    e.Props[a.Name.LocalName] = a.Value;
-                e.Vertices = x.Elements("v").Select(ReadPt).ToList();
-                foreach (XElement lp in x.Elements("loop"))
-                    e.Loops.Add(new HatchLoop { Type = (int?)lp.Attribute("type") ?? 7, Pts = lp.Elements("v").Select(ReadPt).ToList() });
-                e.XData = ReadXData(x);
-                d.Add(e);
+                DwgEntity e = Add(ReadEntity(x));
                 int h;
-                if (int.TryParse(e.Handle, NumberStyles.HexNumber, null, out h) && h >= d.nextHandle)
-                    d.nextHandle = h + 1;
+                if (int.TryParse(e.Handle, NumberStyles.HexNumber, null, out h) && h >= nextHandle)
+                    nextHandle = h + 1;
             }
-            return d;
+        }
+
+        public static DwgEntity ReadEntity(XElement x)
+        {
+            DwgEntity e = new DwgEntity
+            {
+                Type = ((string)x.Attribute("type")).ToUpperInvariant(),
+                Handle = (string)x.Attribute("handle"),
+                Layer = (string)x.Attribute("layer") ?? "0",
+                Alpha = (int?)x.Attribute("alpha") ?? 255,
+            };
+            string col = (string)x.Attribute("color");
+            if (col != null)
+                e.Color = col.Contains(",") ? col.Split(',').Select(int.Parse).ToArray()
+                    : (int.Parse(col) >= 1 && int.Parse(col) <= 7 ? Aci[int.Parse(col) - 1] : new[] { 128, 128, 128 });
+            foreach (XAttribute a in x.Attributes().Where(a => !Own.Contains(a.Name.LocalName)))
+                e.Props[a.Name.LocalName] = a.Value;
+            e.Vertices = x.Elements("v").Select(ReadPt).ToList();
+            foreach (XElement lp in x.Elements("loop"))
+                e.Loops.Add(new HatchLoop { Type = (int?)lp.Attribute("type") ?? 7, Pts = lp.Elements("v").Select(ReadPt).ToList() });
+            e.XData = ReadXData(x);
+            return e;
         }
 
         public void Save()
         {
-            XElement root = new XElement("drawing",
+            ToXml().Save(Path);
+        }
+
+        public XElement ToXml()
+        {
+            return new XElement("drawing",
                 Linetypes.Select(l => new XElement("linetype", new XAttribute("name", l.Key), new XAttribute("description", l.Value))),
                 Layers.Select(l => new XElement("layer", new XAttribute("name", l.Key), new XAttribute("on", l.Value.On ? 1 : 0), WriteXData(l.Value.XData))),
-                Entities.Select(e => new XElement("entity",
-                    new XAttribute("type", e.Type), new XAttribute("handle", e.Handle), new XAttribute("layer", e.Layer),
-                    new XAttribute("color", string.Join(",", e.Color)), new XAttribute("alpha", e.Alpha),
-                    e.Props.Select(p => new XAttribute(p.Key, p.Value)),
-                    e.Vertices.Select(WritePt),
-                    e.Loops.Select(l => new XElement("loop", new XAttribute("type", l.Type), l.Pts.Select(WritePt))),
-                    WriteXData(e.XData))));
-            root.Save(Path);
+                Entities.Select(EntityXml));
+        }
+
+        public static XElement EntityXml(DwgEntity e)
+        {
+            return new XElement("entity",
+                new XAttribute("type", e.Type), new XAttribute("handle", e.Handle), new XAttribute("layer", e.Layer),
+                new XAttribute("color", string.Join(",", e.Color)), new XAttribute("alpha", e.Alpha),
+                e.Props.Select(p => new XAttribute(p.Key, p.Value)),
+                e.Vertices.Select(WritePt),
+                e.Loops.Select(l => new XElement("loop", new XAttribute("type", l.Type), l.Pts.Select(WritePt))),
+                WriteXData(e.XData));
         }
 
         private static Dictionary<string, List<object>> ReadXData(XElement x)

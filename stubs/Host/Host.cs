@@ -77,6 +77,8 @@ namespace CadHost
             MethodInfo m;
             Out.WriteLine("Comando: " + line);
             string arg = w.Length > 1 ? w[1].Trim().Trim('"') : "";
+            Drawing before = Dwg;
+            string snapshot = before?.ToXml().ToString();
             if (w[0].Equals("NETLOAD", StringComparison.OrdinalIgnoreCase) && w.Length > 1)
                 NetLoad(arg);
             else if (w[0].Equals("OPEN", StringComparison.OrdinalIgnoreCase) && w.Length > 1)
@@ -111,6 +113,13 @@ namespace CadHost
                 return;
             }
             Dwg?.Save();
+            // per U: il disegno com'era prima di un comando che lo ha cambiato
+            if (before != null && before == Dwg && !w[0].Equals("U", StringComparison.OrdinalIgnoreCase) && Dwg.ToXml().ToString() != snapshot)
+                Dwg.Undo.Push(snapshot);
+            // i comandi mandati in esecuzione dai plug-in durante questo (uno stesso una volta sola)
+            List<string> sent = Pending.Distinct().ToList();
+            Pending.Clear();
+            sent.ForEach(Command);
         }
 
         public static void NetLoad(string path)
