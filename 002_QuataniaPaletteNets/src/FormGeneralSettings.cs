@@ -8,7 +8,7 @@ namespace Quatania.PaletteNets
     /// Impostazioni generali: decimali, divisione degli archi, modifica rapida e quota inserita.
     /// OK le salva nel file dato.
     /// </summary>
-    public class FormGeneralSettings : Form
+    public class FormGeneralSettings : FormCampi
     {
         private TranslationManager diz;
         private GeneralSettings settings;
@@ -23,11 +23,6 @@ namespace Quatania.PaletteNets
             diz = _diz;
             settings = _settings;
             path = _path;
-            Text = diz.TrMsg("Impostazioni generali");
-            FormBorderStyle = FormBorderStyle.FixedDialog;
-            ClientSize = new Size(330, 170);
-            BackColor = CDPaletteCommand.BgColor3;
-            ForeColor = CDPaletteCommand.FgColor;
 
             nud_decimali.Value = settings.NumDec;
             nud_divArchi.Value = settings.NumDivArchi;
@@ -37,19 +32,7 @@ namespace Quatania.PaletteNets
 
             string[] etichette = { "Numero decimali", "Segmenti per arco", "Modifica rapida", "Quota nodi inserita" };
             Control[] campi = { nud_decimali, nud_divArchi, ck_quickEdit, cb_tipoQuota };
-            for (int i = 0; i < campi.Length; i++)
-            {
-                Controls.Add(new Label { Text = diz.TrMsg(etichette[i]), Location = new Point(10, 13 + 30 * i), AutoSize = true });
-                campi[i].SetBounds(170, 10 + 30 * i, 150, 22);
-                Controls.Add(campi[i]);
-            }
-            Button b_ok = new Button { Name = "b_ok", Text = "OK", Location = new Point(160, 135), BackColor = CDPaletteCommand.BtColor };
-            Button b_cancel = new Button { Name = "b_cancel", Text = diz.TrMsg("Annulla"), Location = new Point(245, 135), BackColor = CDPaletteCommand.BtColor, DialogResult = DialogResult.Cancel };
-            b_ok.Click += B_ok_Click;
-            AcceptButton = b_ok;
-            CancelButton = b_cancel;
-            Controls.Add(b_ok);
-            Controls.Add(b_cancel);
+            Disponi(diz, diz.TrMsg("Impostazioni generali"), etichette, campi, B_ok_Click);
         }
 
         private void B_ok_Click(object sender, EventArgs e)

@@ -1,5 +1,4 @@
 using System;
-using System.Drawing;
 using System.Linq;
 using System.Windows.Forms;
 
@@ -8,30 +7,20 @@ namespace Quatania.PaletteNets
     /// <summary>
     /// Nome di una nuova rete di un tipo: un nome vuoto o già presente è rifiutato.
     /// </summary>
-    public class FormNet : Form
+    public class FormNet : FormCampi
     {
         private TranslationManager diz;
         private CdNetManager netMan;
         private string netType;
-        private TextBox tb_nome = new TextBox { Name = "tb_nome", Location = new Point(90, 12), Width = 180 };
+        private TextBox tb_nome = new TextBox { Name = "tb_nome" };
 
         public FormNet(TranslationManager _diz, CdNetManager _netMan, string _netType)
         {
             diz = _diz;
             netMan = _netMan;
             netType = _netType;
-            Text = diz.TrMsg("Nuova rete") + " " + netType;
-            FormBorderStyle = FormBorderStyle.FixedDialog;
             StartPosition = FormStartPosition.CenterScreen;
-            ClientSize = new Size(285, 80);
-            BackColor = CDPaletteCommand.BgColor3;
-            ForeColor = CDPaletteCommand.FgColor;
-            Button b_ok = new Button { Name = "b_ok", Text = "OK", Location = new Point(110, 45), BackColor = CDPaletteCommand.BtColor };
-            Button b_cancel = new Button { Name = "b_cancel", Text = diz.TrMsg("Annulla"), Location = new Point(195, 45), BackColor = CDPaletteCommand.BtColor, DialogResult = DialogResult.Cancel };
-            b_ok.Click += B_ok_Click;
-            AcceptButton = b_ok;
-            CancelButton = b_cancel;
-            Controls.AddRange(new Control[] { new Label { Text = diz.TrMsg("Nome rete"), Location = new Point(10, 15), AutoSize = true }, tb_nome, b_ok, b_cancel });
+            Disponi(diz, diz.TrMsg("Nuova rete") + " " + netType, new[] { "Nome rete" }, new Control[] { tb_nome }, B_ok_Click);
         }
 
         private void B_ok_Click(object sender, EventArgs e)

@@ -10,7 +10,7 @@ namespace Quatania.PaletteNets
     /// Impostazioni di un tipo di rete: prefissi dei nomi, blocco e tipo di linea predefiniti.
     /// OK le salva nel file XML del tipo.
     /// </summary>
-    public class FormNetSettings : Form
+    public class FormNetSettings : FormCampi
     {
         private TranslationManager diz;
         private string netType;
@@ -27,11 +27,6 @@ namespace Quatania.PaletteNets
             netType = _netType;
             ns = _ns;
             netMan = _netMan;
-            Text = diz.TrMsg("Impostazioni ") + netType;
-            FormBorderStyle = FormBorderStyle.FixedDialog;
-            ClientSize = new Size(330, 170);
-            BackColor = CDPaletteCommand.BgColor3;
-            ForeColor = CDPaletteCommand.FgColor;
 
             tb_prefissoNodi.Text = ns.NodePrefix;
             tb_prefissoRami.Text = ns.LinkPrefix;
@@ -43,19 +38,7 @@ namespace Quatania.PaletteNets
 
             string[] etichette = { "Prefisso nodi", "Prefisso rami", "Blocco predefinito", "Tipo linea predefinito" };
             Control[] campi = { tb_prefissoNodi, tb_prefissoRami, cb_blocco, cb_tipoLinea };
-            for (int i = 0; i < campi.Length; i++)
-            {
-                Controls.Add(new Label { Text = diz.TrMsg(etichette[i]), Location = new Point(10, 13 + 30 * i), AutoSize = true });
-                campi[i].SetBounds(150, 10 + 30 * i, 170, 22);
-                Controls.Add(campi[i]);
-            }
-            Button b_ok = new Button { Name = "b_ok", Text = "OK", Location = new Point(160, 135), BackColor = CDPaletteCommand.BtColor };
-            Button b_cancel = new Button { Name = "b_cancel", Text = diz.TrMsg("Annulla"), Location = new Point(245, 135), BackColor = CDPaletteCommand.BtColor, DialogResult = DialogResult.Cancel };
-            b_ok.Click += B_ok_Click;
-            AcceptButton = b_ok;
-            CancelButton = b_cancel;
-            Controls.Add(b_ok);
-            Controls.Add(b_cancel);
+            Disponi(diz, diz.TrMsg("Impostazioni ") + netType, etichette, campi, B_ok_Click);
         }
 
         private void B_ok_Click(object sender, EventArgs e)
