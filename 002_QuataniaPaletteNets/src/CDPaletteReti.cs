@@ -1736,9 +1736,9 @@ namespace Quatania.PaletteNets
                                         // Plan position and elevation are split. An insertion at
                                         // (10, 5, 102.3) gives Ins = (10, 5, 0) and head elevation
                                         // Qt = 102.3.
+                                        junc.Qt = ins.z;
                                         junc.Ins = ins;
                                         junc.Ins.z = 0;
-                                        junc.Qt = ins.z;
                                         //ricalcola nodi e rami collegati
                                         net.UpdateJunction(junc, false, ns, netMan.Settings.NumDec, false, true);
                                     }
