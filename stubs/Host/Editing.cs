@@ -65,7 +65,10 @@ namespace CadHost
                 else
                 {
                     // senza z il vertice resta alla sua quota
-                    e.Vertices[i] = new[] { p[0], p[1], w[2].Count(c => c == ',') == 2 ? p[2] : e.Vertices[i][2] };
+                    e.Vertices[i][0] = p[0];
+                    e.Vertices[i][1] = p[1];
+                    if (w[2].Count(c => c == ',') == 2)
+                        e.Vertices[i][2] = p[2];
                     GeneralUtils.Notify(e, 2, cmd);
                 }
             }

@@ -205,17 +205,13 @@ namespace CadHost
                 Out.WriteLine("Controllo non trovato: " + name);
             else if (eq < 0)
             {
-                // come col mouse: il pulsante prende il fuoco, se il controllo che lo lascia si convalida
-                if (c is Button && (c.Focus() || c.Focused))
+                if (c is Button)
                     ((Button)c).PerformClick();
-                else if (c is Button)
-                    Out.WriteLine("Valore non accettato");
                 else if (c is CheckBox)
                     ((CheckBox)c).Checked = !((CheckBox)c).Checked;
             }
             else
             {
-                c.Focus();
                 string value = line.Substring(eq + 1);
                 if (c is ComboBox && ((ComboBox)c).DropDownStyle == ComboBoxStyle.DropDownList)
                     ((ComboBox)c).SelectedIndex = ((ComboBox)c).FindStringExact(value);
