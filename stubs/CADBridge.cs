@@ -1,10 +1,10 @@
 // Stand-in for the maker's CAD bridge (Quatania.CADFactoryMgd, Quatania.CADInterfaceMgd,
 // Quatania.GenericDatoMgd, GraphicalTypeMgd): only the members that the plug-ins call, over the
 // host stand-in's in-memory drawing (CadHost.Host). Data codes as the callers use them: 10 points
-// (an insertion point, or an array of vertices), 50 rotation, 2 block name, 1 text, 40 height,
-// 3 description (linetype), 62 visibility of a layer (1 on, 0 off), 5020 entity type, 8 layer,
-// 1001 application of the extended data, 10210 hatch loop types. Tables: 10051 layers, 10052
-// linetypes.
+// (an insertion point, or an array of vertices), 42 bulges of a polyline's vertices, 50 rotation,
+// 2 block name, 1 text, 40 height, 3 description (linetype), 6 linetype of an entity, 62 visibility
+// of a layer (1 on, 0 off), 5020 entity type, 8 layer, 1001 application of the extended data,
+// 10210 hatch loop types. Tables: 10051 layers, 10052 linetypes.
 using System.Collections;
 using System.Collections.Generic;
 using System.Globalization;
@@ -188,7 +188,8 @@ namespace Quatania.CADInterfaceMgd
         public void Erase() { Host.Dwg.Entities.Remove(Ent); }
 
         // Riempie i codici richiesti: 10 il punto d'inserimento o i vertici (i contorni per i
-        // retini), 50 la rotazione, 2 il nome del blocco, 1 il testo, 10210 i tipi dei contorni.
+        // retini), 42 le curvature dei vertici, 50 la rotazione, 2 il nome del blocco, 1 il testo,
+        // 10210 i tipi dei contorni.
         public int GetDato(CADDatoArrayMgd dati)
         {
             foreach (CADDatoArrayMgd.CADDato d in dati)
@@ -209,6 +210,13 @@ namespace Quatania.CADInterfaceMgd
                 }
                 else if (d.Code == 10)
                     d.Value = Ent.Type == "INSERT" || Ent.Type == "TEXT" ? (object)Codes.P(Ent.Vertices[0]) : Points(Ent.Vertices);
+                else if (d.Code == 42)
+                {
+                    CADDatoArrayMgd arr = new CADDatoArrayMgd();
+                    foreach (double[] v in Ent.Vertices)
+                        arr.Add(42, v.Length > 3 ? v[3] : 0.0);
+                    d.Value = arr;
+                }
                 else if (d.Code == 50 || d.Code == 40)
                     d.Value = Ent.PropD(d.Code == 50 ? "rotation" : "height");
                 else if (d.Code == 2 || d.Code == 1)
@@ -229,6 +237,8 @@ namespace Quatania.CADInterfaceMgd
                     Ent.Props[d.Code == 50 ? "rotation" : "height"] = d.GetReale().ToString("R", CultureInfo.InvariantCulture);
                 else if (d.Code == 2 || d.Code == 1)
                     Ent.Props[d.Code == 2 ? "name" : "text"] = d.GetStringa();
+                else if (d.Code == 6)
+                    Ent.Props["linetype"] = d.GetStringa() ?? "";
             }
             return 1;
         }
@@ -336,11 +346,14 @@ namespace Quatania.CADInterfaceMgd
             Host.Message("\n" + name + " = " + value[0].Value + "\n");
         }
 
+        // Risposta: il punto "x,y[,z]", o l'handle di un'entità: il punto preso su di essa con lo
+        // snap al punto d'inserimento (il primo vertice).
         public int GetPoint(string msg, out Point3DMgd pt)
         {
             pt = null;
             string s = Host.Prompt(msg);
-            double[] v = s == null ? null : ParsePoint(s);
+            DwgEntity e = s == null ? null : Host.Dwg.Find(s);
+            double[] v = s == null ? null : e != null && e.Vertices.Count > 0 ? e.Vertices[0] : ParsePoint(s);
             if (v != null)
                 pt = Codes.P(v);
             return pt == null ? 0 : 1;

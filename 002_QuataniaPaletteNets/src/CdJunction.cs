@@ -22,6 +22,7 @@ namespace Quatania.PaletteNets
         public double H { get; set; }
         /// <summary>Quota di fondo [m].</summary>
         public double Qf { get { return Qt - H; } }
+        /// <summary>Nome del blocco; nel catalogo, il percorso del suo file .dwg.</summary>
         public string Blocco { get; set; } = "";
         public string Descrizione { get; set; } = "";
         public string FittingType { get; set; } = "";
@@ -41,11 +42,12 @@ namespace Quatania.PaletteNets
         public IEntityIDMgd BlkID { get; set; }
 
         /// <summary>
-        /// Copia dal nodo di catalogo blocco, tipo, forma, dimensioni, materiale e descrizione.
+        /// Copia dal nodo di catalogo blocco, tipo, forma, dimensioni, materiale e descrizione. Del blocco
+        /// si tiene il nome (il file senza cartella e senza estensione), come nelle liste delle form.
         /// </summary>
         public void CopyProperties(CdJunction source)
         {
-            Blocco = source.Blocco;
+            Blocco = System.IO.Path.GetFileNameWithoutExtension(source.Blocco);
             Tipo = source.Tipo;
             Shape = source.Shape;
             DimX = source.DimX;

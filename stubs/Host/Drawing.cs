@@ -57,6 +57,8 @@ namespace CadHost
         public List<DwgEntity> Entities = new List<DwgEntity>();
         public Dictionary<string, Layer> Layers = new Dictionary<string, Layer>();
         public Dictionary<string, string> Linetypes = new Dictionary<string, string>();
+        /// <summary>Centro (x, y) e ampiezza della vista dopo l'ultimo zoom; null se mai zoomata.</summary>
+        public double[] View;
         private int nextHandle = 0x100;
 
         public DwgEntity Find(string handle)
@@ -82,6 +84,9 @@ namespace CadHost
             XElement root = XElement.Load(path);
             foreach (XElement l in root.Elements("layer"))
                 d.Layers[(string)l.Attribute("name")] = new Layer { On = (string)l.Attribute("on") != "0", XData = ReadXData(l) };
+            XElement view = root.Element("view");
+            if (view != null)
+                d.View = new[] { (double)view.Attribute("x"), (double)view.Attribute("y"), (double)view.Attribute("size") };
             foreach (XElement l in root.Elements("linetype"))
                 d.Linetypes[(string)l.Attribute("name")] = (string)l.Attribute("description") ?? "";
             foreach (XElement x in root.Elements("entity"))
@@ -114,6 +119,7 @@ namespace CadHost
         public void Save()
         {
             XElement root = new XElement("drawing",
+                View == null ? null : new XElement("view", new XAttribute("x", Fmt(View[0])), new XAttribute("y", Fmt(View[1])), new XAttribute("size", Fmt(View[2]))),
                 Linetypes.Select(l => new XElement("linetype", new XAttribute("name", l.Key), new XAttribute("description", l.Value))),
                 Layers.Select(l => new XElement("layer", new XAttribute("name", l.Key), new XAttribute("on", l.Value.On ? 1 : 0), WriteXData(l.Value.XData))),
                 Entities.Select(e => new XElement("entity",
@@ -143,14 +149,18 @@ namespace CadHost
             return Convert.ToString(v, CultureInfo.InvariantCulture);
         }
 
+        // Un vertice di polilinea può portare la curvatura (bulge) del tratto che parte da lui, come quarto valore.
         private static double[] ReadPt(XElement v)
         {
-            return new[] { (double?)v.Attribute("x") ?? 0, (double?)v.Attribute("y") ?? 0, (double?)v.Attribute("z") ?? 0 };
+            double[] p = { (double?)v.Attribute("x") ?? 0, (double?)v.Attribute("y") ?? 0, (double?)v.Attribute("z") ?? 0 };
+            double b = (double?)v.Attribute("bulge") ?? 0;
+            return b == 0 ? p : p.Concat(new[] { b }).ToArray();
         }
 
         private static XElement WritePt(double[] p)
         {
-            return new XElement("v", new XAttribute("x", Fmt(p[0])), new XAttribute("y", Fmt(p[1])), new XAttribute("z", Fmt(p[2])));
+            return new XElement("v", new XAttribute("x", Fmt(p[0])), new XAttribute("y", Fmt(p[1])), new XAttribute("z", Fmt(p[2])),
+                p.Length > 3 ? new XAttribute("bulge", Fmt(p[3])) : null);
         }
     }
 }

@@ -18,8 +18,12 @@ namespace CadHost
         public static Dictionary<string, object> SysVars = new Dictionary<string, object>();
         /// <summary>Comandi mandati in esecuzione dai plug-in, eseguiti alla fine del comando corrente.</summary>
         public static List<string> Pending = new List<string>();
-        /// <summary>Centro (x, y) e ampiezza della vista dopo l'ultimo zoom.</summary>
-        public static double[] View;
+        /// <summary>Centro (x, y) e ampiezza della vista del disegno attivo dopo l'ultimo zoom.</summary>
+        public static double[] View
+        {
+            get { return Dwg?.View; }
+            set { Dwg.View = value; }
+        }
         public static TextReader In = Console.In;
         public static TextWriter Out = Console.Out;
         private static readonly Dictionary<string, MethodInfo> commands = new Dictionary<string, MethodInfo>(StringComparer.OrdinalIgnoreCase);
@@ -164,7 +168,10 @@ namespace CadHost
         private static string DialogText(Form dlg)
         {
             FieldInfo msg = dlg.GetType().GetField("msgbox_text", BindingFlags.NonPublic | BindingFlags.Instance);
-            return (msg == null ? "" : msg.GetValue(dlg) + " ") + string.Join(" | ", All(dlg).Where(c => c is Button || c is Label).Select(c => c.Text.Replace("&", "")));
+            // le griglie mostrano le righe, numerate, con i valori delle celle
+            return (msg == null ? "" : msg.GetValue(dlg) + " ") + string.Join(" | ", All(dlg).Where(c => c is Button || c is Label || c is DataGridView)
+                .Select(c => c is DataGridView ? string.Join(" | ", ((DataGridView)c).Rows.Cast<DataGridViewRow>().Select(r => r.Index + ": "
+                    + string.Join(" = ", r.Cells.Cast<DataGridViewCell>().Select(x => x.Value)))) : c.Text.Replace("&", "")));
         }
 
         private static IEnumerable<Control> All(Control parent)
@@ -189,11 +196,29 @@ namespace CadHost
             }
             int eq = line.IndexOf('=');
             string name = eq < 0 ? line : line.Substring(0, eq);
+            // "griglia[colonna,riga]": una cella di una griglia
+            int[] cell = null;
+            if (name.EndsWith("]") && name.IndexOf('[') > 0)
+            {
+                cell = name.Substring(name.IndexOf('[') + 1).TrimEnd(']').Split(',').Select(int.Parse).ToArray();
+                name = name.Substring(0, name.IndexOf('['));
+            }
             List<Control> all = All(dlg).ToList();
             Control c = all.FirstOrDefault(x => x.Name.Equals(name, StringComparison.OrdinalIgnoreCase))
                 ?? all.FirstOrDefault(x => x.Text.Replace("&", "").Equals(name, StringComparison.OrdinalIgnoreCase));
             if (c == null)
                 Out.WriteLine("Controllo non trovato: " + name);
+            else if (c is DataGridView && cell != null)
+            {
+                // un clic sulla cella, o il valore scritto nella cella
+                if (eq < 0)
+                    typeof(DataGridView).GetMethod("OnCellContentClick", BindingFlags.Instance | BindingFlags.NonPublic)
+                        .Invoke(c, new object[] { new DataGridViewCellEventArgs(cell[0], cell[1]) });
+                else
+                    ((DataGridView)c)[cell[0], cell[1]].Value = line.Substring(eq + 1);
+            }
+            else if (!Focus(dlg, c))
+                Out.WriteLine("Valore non accettato: " + dlg.ActiveControl.Name);
             else if (eq < 0)
             {
                 if (c is Button)
@@ -206,11 +231,29 @@ namespace CadHost
                 string value = line.Substring(eq + 1);
                 if (c is ComboBox && ((ComboBox)c).DropDownStyle == ComboBoxStyle.DropDownList)
                     ((ComboBox)c).SelectedIndex = ((ComboBox)c).FindStringExact(value);
+                else if (c is ListBox)
+                    ((ListBox)c).SelectedIndex = ((ListBox)c).FindStringExact(value);
+                else if (c is TreeView)
+                    ((TreeView)c).SelectedNode = Ui.Nodes(((TreeView)c).Nodes).FirstOrDefault(n => ("/" + n.FullPath.Replace(((TreeView)c).PathSeparator, "/")).EndsWith("/" + value));
                 else if (c is CheckBox)
                     ((CheckBox)c).Checked = value == "1" || value.Equals("true", StringComparison.OrdinalIgnoreCase);
                 else
                     c.Text = value;
             }
+        }
+
+        // Come un clic dell'utente sul controllo: il fuoco vi passa e quello che lo lascia si convalida;
+        // false se la convalida trattiene il fuoco dov'era.
+        private static bool Focus(Form dlg, Control c)
+        {
+            Control before = dlg.ActiveControl;
+            if (!c.CanSelect || before == null || before == c)
+            {
+                dlg.ActiveControl = c.CanSelect ? c : dlg.ActiveControl;
+                return true;
+            }
+            dlg.ActiveControl = c;
+            return dlg.ActiveControl != before;
         }
 
         private static object Private(object o, string field)

@@ -82,7 +82,7 @@ namespace CadHost
                 tv.SelectedNode = n;
         }
 
-        private static IEnumerable<TreeNode> Nodes(TreeNodeCollection nodes)
+        internal static IEnumerable<TreeNode> Nodes(TreeNodeCollection nodes)
         {
             foreach (TreeNode n in nodes)
             {
