@@ -485,8 +485,12 @@ namespace Quatania.PaletteNets
                 }
                 else
                 {
-                    // Only IN is set here. OUT keeps whatever the combo holds.
+                    // Only IN is set here. OUT keeps whatever the combo holds. The handler is off
+                    // meanwhile, so an edited node keeps its own properties instead of the
+                    // catalogue's (in add mode they are applied below all the same).
+                    cb_blocco_IN.SelectedIndexChanged -= cb_tipo_SelectedIndexChanged;
                     cb_blocco_IN.Text = IN.Blocco;
+                    cb_blocco_IN.SelectedIndexChanged += cb_tipo_SelectedIndexChanged;
                 }
             }
 

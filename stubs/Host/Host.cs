@@ -171,7 +171,7 @@ namespace CadHost
             // le griglie mostrano le righe, numerate, con i valori delle celle
             return (msg == null ? "" : msg.GetValue(dlg) + " ") + string.Join(" | ", All(dlg).Where(c => c is Button || c is Label || c is DataGridView)
                 .Select(c => c is DataGridView ? string.Join(" | ", ((DataGridView)c).Rows.Cast<DataGridViewRow>().Select(r => r.Index + ": "
-                    + string.Join(" = ", r.Cells.Cast<DataGridViewCell>().Select(x => x.Value)))) : c.Text.Replace("&", "")));
+                    + string.Join(" = ", r.Cells.Cast<DataGridViewCell>().Where(x => x.Value != null).Select(x => x.Value)))) : c.Text.Replace("&", "")));
         }
 
         private static IEnumerable<Control> All(Control parent)
