@@ -10,12 +10,12 @@ namespace Quatania.PaletteNets
     /// Impostazioni dei testi di un tipo di rete: valori delle etichette dei nodi e dei rami, altezza del
     /// testo, aggiornamento automatico. OK le scrive nelle impostazioni (la palette le salva nel file del tipo).
     /// </summary>
-    public class FormTesti : Form
+    public class FormTesti : FormCampi
     {
         private TranslationManager diz;
         private NetSettings ns;
         private TextBox tb_altezza = new TextBox { Name = "tb_altezza" };
-        private CheckBox ck_aggiorna = new CheckBox { Name = "ck_aggiorna", AutoSize = true };
+        private CheckBox ck_aggiorna = new CheckBox { Name = "ck_aggiorna" };
         private List<CheckBox> ck_nodi;
         private List<CheckBox> ck_rami;
 
@@ -23,30 +23,17 @@ namespace Quatania.PaletteNets
         {
             diz = _diz;
             ns = _ns;
-            Text = diz.TrMsg("Imposta Testi");
-            FormBorderStyle = FormBorderStyle.FixedDialog;
-            ClientSize = new Size(330, 250);
-            BackColor = CDPaletteCommand.BgColor3;
-            ForeColor = CDPaletteCommand.FgColor;
-
+            tb_altezza.Text = ns.TextHeight.ToString();
+            ck_aggiorna.Checked = ns.TextAutoUpdate == 1;
+            ck_aggiorna.Text = diz.TrMsg("Aggiornamento automatico");
+            Disponi(diz, diz.TrMsg("Imposta Testi"), new[] { "Altezza testo [m]", "" }, new Control[] { tb_altezza, ck_aggiorna }, B_ok_Click);
+            ck_aggiorna.SetBounds(10, ck_aggiorna.Top, 310, 22);
+            //sopra le righe, i valori delle etichette dei nodi e dei rami
+            foreach (Control c in Controls)
+                c.Top += 140;
+            ClientSize = new Size(ClientSize.Width, ClientSize.Height + 140);
             ck_nodi = Campi("Nodi", "ck_nodo_", CdNet.CampiNodo, ns.TextNodi, 10);
             ck_rami = Campi("Rami", "ck_ramo_", CdNet.CampiRamo, ns.TextRami, 170);
-            Controls.Add(new Label { Text = diz.TrMsg("Altezza testo [m]"), Location = new Point(10, 153), AutoSize = true });
-            tb_altezza.SetBounds(170, 150, 150, 22);
-            tb_altezza.Text = ns.TextHeight.ToString();
-            Controls.Add(tb_altezza);
-            ck_aggiorna.Text = diz.TrMsg("Aggiornamento automatico");
-            ck_aggiorna.Location = new Point(10, 183);
-            ck_aggiorna.Checked = ns.TextAutoUpdate == 1;
-            Controls.Add(ck_aggiorna);
-
-            Button b_ok = new Button { Name = "b_ok", Text = "OK", Location = new Point(160, 215), BackColor = CDPaletteCommand.BtColor };
-            Button b_cancel = new Button { Name = "b_cancel", Text = diz.TrMsg("Annulla"), Location = new Point(245, 215), BackColor = CDPaletteCommand.BtColor, DialogResult = DialogResult.Cancel };
-            b_ok.Click += B_ok_Click;
-            AcceptButton = b_ok;
-            CancelButton = b_cancel;
-            Controls.Add(b_ok);
-            Controls.Add(b_cancel);
         }
 
         // Un gruppo di caselle, una per valore, spuntate quelle scelte.
