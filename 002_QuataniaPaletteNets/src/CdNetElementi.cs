@@ -210,7 +210,12 @@ namespace Quatania.PaletteNets
                 ScriviRamo(l, true);
             }
             if (!multiEdit && ns.TextAutoUpdate == 1)
+            {
+                // i testi di un nodo rinominato portano ancora il nome di prima
+                if (oldName != junc.Nome)
+                    CancellaTesti(new List<CdJunction> { new CdJunction { Nome = oldName } }, new List<CdLink>());
                 DisegnaTesti(ns, numDec, new List<CdJunction> { junc }, links);
+            }
         }
 
         /// <summary>
