@@ -84,15 +84,18 @@ namespace Quatania.PaletteNets
         }
 
         /// <summary>
-        /// Cancella dal disegno tutte le entità della rete e il suo layer.
+        /// Cancella dal disegno tutte le entità della rete, anche quelle della rete 3D, e i loro layer.
         /// </summary>
         public void Erase()
         {
-            foreach (IEntityIDMgd id in GetEntities(null))
-                id.Erase();
-            ITableRecordIDMgd rec;
-            if (CADFactory.GetTableUtils().FindTableRecord(out rec, 10051, Layer, null) != 0)
-                rec.Erase();
+            foreach (string layer in new[] { Layer, Layer + "_3D" })
+            {
+                foreach (IEntityIDMgd id in FindEntities(layer, null, null))
+                    id.Erase();
+                ITableRecordIDMgd rec;
+                if (CADFactory.GetTableUtils().FindTableRecord(out rec, 10051, layer, null) != 0)
+                    rec.Erase();
+            }
             Nodi.Clear();
             Rami.Clear();
         }
@@ -121,14 +124,21 @@ namespace Quatania.PaletteNets
         /// </summary>
         internal List<IEntityIDMgd> GetEntities(string type)
         {
+            return FindEntities(Layer, type, type == null ? null : CdNetManager.APP_NETWORKS);
+        }
+
+        /// <summary>
+        /// Le entità di un layer, di un tipo e con i dati estesi di un'applicazione (null = qualunque).
+        /// </summary>
+        internal static List<IEntityIDMgd> FindEntities(string layer, string type, string app)
+        {
             CADDatoArrayMgd res = new CADDatoArrayMgd();
             CADDatoArrayMgd filter = new CADDatoArrayMgd();
-            filter.Add(8, Layer);
+            filter.Add(8, layer);
             if (type != null)
-            {
                 filter.Add(5020, type);
-                filter.Add(1001, CdNetManager.APP_NETWORKS);
-            }
+            if (app != null)
+                filter.Add(1001, app);
             CADFactory.GetEntityUtils().SSGetEntity(res, "_X", null, null, filter, 100000);
             return res.Cast<CADDatoArrayMgd.CADDato>().Select(d => d.GetEntityID()).ToList();
         }

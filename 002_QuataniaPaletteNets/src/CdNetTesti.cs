@@ -168,19 +168,5 @@ namespace Quatania.PaletteNets
             xd.Add(1000, campo);
             id.SetXData(APP_TESTI, xd);
         }
-
-        /// <summary>
-        /// Le entità di un tipo sul layer dato con i dati estesi dell'applicazione data.
-        /// </summary>
-        internal static List<IEntityIDMgd> FindEntities(string layer, string type, string app)
-        {
-            CADDatoArrayMgd res = new CADDatoArrayMgd();
-            CADDatoArrayMgd filter = new CADDatoArrayMgd();
-            filter.Add(8, layer);
-            filter.Add(5020, type);
-            filter.Add(1001, app);
-            CADFactory.GetEntityUtils().SSGetEntity(res, "_X", null, null, filter, 100000);
-            return res.Cast<CADDatoArrayMgd.CADDato>().Select(d => d.GetEntityID()).ToList();
-        }
     }
 }
