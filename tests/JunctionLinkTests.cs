@@ -24,10 +24,10 @@ namespace Quatania.Tests
             CdLink c1 = new CdLink { Nome = "C1", J_in = "F1", J_out = "F2", OffsetIN = 0.5, OffsetOUT = 0.2 };
             new XElement("drawing", new XElement("linetype", new XAttribute("name", "Continuous"), new XAttribute("description", "Solid")),
                 Net("Nord", "Fognatura"), Net("Est", "Acquedotto"),
-                Element("INSERT", "100", "Nord", new CdJunction { Nome = "F1", Qt = 100, H = 1.5, Blocco = "Pozzetto 80x80" }, "name='Pozzetto 80x80'", "10,20,100"),
-                Element("INSERT", "101", "Nord", new CdJunction { Nome = "F2", Qt = 99.5, H = 1.5, Blocco = "Pozzetto 80x80" }, "name='Pozzetto 80x80'", "40,60,99.5"),
+                Element("INSERT", "100", "Nord", new CdJunction { Nome = "F1", Qt = 100, H = 1.5, Blocco = "pozzetto 80x80" }, "name='pozzetto 80x80'", "10,20,100"),
+                Element("INSERT", "101", "Nord", new CdJunction { Nome = "F2", Qt = 99.5, H = 1.5, Blocco = "pozzetto 80x80" }, "name='pozzetto 80x80'", "40,60,99.5"),
                 Element("POLYLINE2D", "102", "Nord", c1, "", "10,20,0", "40,60,0"),
-                Element("INSERT", "103", "Est", new CdJunction { Nome = "A1", Blocco = "Pozzetto 60x60" }, "name='Pozzetto 60x60'", "5,5,0"),
+                Element("INSERT", "103", "Est", new CdJunction { Nome = "A1", Blocco = "pozzetto 60x60" }, "name='pozzetto 60x60'", "5,5,0"),
                 XElement.Parse("<entity type='POLYLINE2D' handle='1A' layer='0'><v x='10' y='20'/><v x='40' y='20' bulge='1'/>" +
                     "<v x='40' y='40' bulge='-1'/><v x='40' y='60'/></entity>")).Save(dwg);
         }
@@ -80,10 +80,10 @@ namespace Quatania.Tests
                 "tb_nome_IN=F3", "tb_H_IN=-1", "b_ok", "tb_H_IN=2", "tb_Q_IN=101.5", "b_ok", "NODE tvJunkLink F3");
             Assert.Equal(new[] { "tb_nome_IN", "tb_nome_IN", "tb_H_IN" }, output.Split('\n').Where(l => l.StartsWith("Valore non accettato: ")).Select(l => l.Substring(22)));
             XElement f3 = Entity("F3");
-            Assert.Equal(new[] { "INSERT", "RETE_Nord", "Pozzetto 80x80" }, new[] { "type", "layer", "name" }.Select(a => (string)f3.Attribute(a)));
+            Assert.Equal(new[] { "INSERT", "RETE_Nord", "pozzetto 80x80" }, new[] { "type", "layer", "name" }.Select(a => (string)f3.Attribute(a)));
             Assert.Equal("70,20,101.5", Points(f3));
             Assert.Contains("tvJunkLink:     F3  <", output);
-            foreach (string row in new[] { "Tipo nodo = Pozzetto", "Quota fondo [m] = 99.50", "Altezza [m] = 2.00", "Nome blocco = Pozzetto 80x80",
+            foreach (string row in new[] { "Tipo nodo = Pozzetto", "Quota fondo [m] = 99.50", "Altezza [m] = 2.00", "Nome blocco = pozzetto 80x80",
                 "Materiale = Calcestruzzo", "Dimensione X [m] = 0.80", "Spessore base [m] = 0.20" })
                 Assert.Contains("lv_data: " + row + "\n", output);
         }
@@ -117,22 +117,22 @@ namespace Quatania.Tests
         [Fact]
         public void EditsAJunctionsNameBlockElevationAndPropertiesAndAFittingsFitting()
         {
-            string output = Palette("NODE tvNet Nord", "CLICK b_edit", "1A", "CLICK b_edit", "100", "tb_nome_IN=F9", "cb_blocco_IN=Pozzetto 100x100", "tb_Q_IN=101",
+            string output = Palette("NODE tvNet Nord", "CLICK b_edit", "1A", "CLICK b_edit", "100", "tb_nome_IN=F9", "cb_blocco_IN=pozzetto 100x100", "tb_Q_IN=101",
                 "b_prop_IN", "dgv[1,0]=Circolare", "dgv[1,3]=1.2", "dgv[1,1]=Gres", "dgv[0,7]", "b_ok", "NODE tvJunkLink C1", "SHOW",
                 "CLICK b_edit", "100", "tb_H_IN=1", "b_ok", "NODE tvJunkLink F9");
             Assert.Contains("L'oggetto selezionato non è un elemento della rete!", output);
             XElement f9 = Entity("F9");
-            Assert.Equal(new[] { "100", "Pozzetto 100x100", "10,20,101" }, new[] { (string)f9.Attribute("handle"), (string)f9.Attribute("name"), Points(f9) });
+            Assert.Equal(new[] { "100", "pozzetto 100x100", "10,20,101" }, new[] { (string)f9.Attribute("handle"), (string)f9.Attribute("name"), Points(f9) });
             // il ramo collegato prende il nuovo nome; dislivello (99.5 + 0.5) - (98 + 0.2)
             Assert.Equal("F9", Data<CdLink>(Entity("C1")).J_in);
             Assert.Contains("lv_data: Dislivello [m] = 1.80\n", output);
             // la seconda modifica (solo l'altezza) lascia le proprietà date nella prima
-            foreach (string row in new[] { "Quota fondo [m] = 100.00", "Nome blocco = Pozzetto 100x100", "Materiale = Gres", "Diametro [m] = 1.20" })
+            foreach (string row in new[] { "Quota fondo [m] = 100.00", "Nome blocco = pozzetto 100x100", "Materiale = Gres", "Diametro [m] = 1.20" })
                 Assert.Contains("lv_data: " + row + "\n", output.Substring(output.LastIndexOf("Comando: SHOW")));
 
-            output = Palette("NODE tvNet Est", "CLICK b_edit", "103", "cb_blocco_IN=Raccordo", "b_prop_IN", "dgv[1,0]", "tv=Curve", "lbox=Curva 90", "b_ok",
+            output = Palette("NODE tvNet Est", "CLICK b_edit", "103", "cb_blocco_IN=raccordo", "b_prop_IN", "dgv[1,0]", "tv=Curve", "lbox=Curva 90", "b_ok",
                 "dgv[0,3]", "b_ok", "NODE tvJunkLink A1");
-            Assert.Equal("Raccordo", (string)Entity("A1").Attribute("name"));
+            Assert.Equal("raccordo", (string)Entity("A1").Attribute("name"));
             Assert.Contains("lv_data: Tipo nodo = Raccordo\n", output);
             Assert.Contains("lv_data: Tipo raccordo = Curva 90\n", output);
         }

@@ -32,7 +32,7 @@ namespace Quatania.Tests
         // A1 manhole 0.6x0.6 at 0,0; A2 fitting at 10,0; A3 round manhole at 10,10; T1 A1-A2, T2 A2-A3 (concrete) via 10,5.
         private void Drawing(double diameterT2)
         {
-            var a1 = new CdJunction { Nome = "A1", Qt = 100, H = 1.2, DimX = 0.6, DimY = 0.6, WallThick = 0.1, BaseThick = 0.15, Blocco = "Blocchi/Pozzetto 60x60.dwg" };
+            var a1 = new CdJunction { Nome = "A1", Qt = 100, H = 1.2, DimX = 0.6, DimY = 0.6, WallThick = 0.1, BaseThick = 0.15, Blocco = "Blocchi/pozzetto 60x60.dwg" };
             var a2 = new CdJunction { Nome = "A2", Tipo = CdJunction.JUNCTION_TYPE.FITTING, Shape = CdJunction.JUNCTION_SHAPE.CIRCLE, Qt = 99.5, DimX = 0.2, FittingType = "Raccordi/Tee/Tee 90.dwg" };
             var a3 = new CdJunction { Nome = "A3", Shape = CdJunction.JUNCTION_SHAPE.CIRCLE, Qt = 99, H = 1, DimX = 0.8, WallThick = 0.1, BaseThick = 0.15 };
             var t1 = new CdLink { Nome = "T1", Diameter = 0.1, Thickness = 0.01, OffsetIN = 0.2, J_in = "A1", J_out = "A2", Material = "PVC" };

@@ -133,9 +133,9 @@ namespace Quatania.PaletteNets
             }
             else if (sender == cb_blocco_IN)
             {
-                // Takes the first definition whose block path ends with "<name>.dwg", ignoring
-                // case. When none matches, IN is left unchanged.
-                CdJunction junc_ref = netman.NetJunctions[net.Tipo].FirstOrDefault(t => t.Blocco.ToLower().EndsWith(cb_blocco_IN.Text.ToLower() + ".dwg"));
+                // Takes the first definition whose block path ends with "<name>.dwg". When none
+                // matches, IN is left unchanged.
+                CdJunction junc_ref = netman.NetJunctions[net.Tipo].FirstOrDefault(t => t.Blocco.ToLower().EndsWith(cb_blocco_IN.Text + ".dwg"));
 
                 if (junc_ref != null)
                 {
@@ -156,7 +156,7 @@ namespace Quatania.PaletteNets
             }
             else if (sender == cb_blocco_OUT && cb_tipoOUT.Items.Count == 2)
             {
-                CdJunction junc_ref = netman.NetJunctions[net.Tipo].FirstOrDefault(t => t.Blocco.ToLower().EndsWith(cb_blocco_OUT.Text.ToLower() + ".dwg"));
+                CdJunction junc_ref = netman.NetJunctions[net.Tipo].FirstOrDefault(t => t.Blocco.ToLower().EndsWith(cb_blocco_OUT.Text + ".dwg"));
 
                 if (junc_ref != null)
                 {
@@ -575,14 +575,14 @@ namespace Quatania.PaletteNets
                 // Block defaults looked up at open in add mode. SetData copies them onto the node
                 // unless the property dialog cleared them.
                 IN_default = netman.NetJunctions[net.Tipo].FirstOrDefault(
-                    t => t.Blocco.ToLower().EndsWith(bloccoIN.ToLower() + ".dwg"));
+                    t => t.Blocco.ToLower().EndsWith(bloccoIN + ".dwg"));
             }
 
             string bloccoOUT = cb_blocco_OUT.Text;
             if (!isEdit)
             {
                 OUT_default = netman.NetJunctions[net.Tipo].FirstOrDefault(
-                    t => t.Blocco.ToLower().EndsWith(bloccoOUT.ToLower() + ".dwg"));
+                    t => t.Blocco.ToLower().EndsWith(bloccoOUT + ".dwg"));
             }
 
             // Captured only at the end of Init, after the block lookup and type selection may
