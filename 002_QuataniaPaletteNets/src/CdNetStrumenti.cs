@@ -171,7 +171,7 @@ namespace Quatania.PaletteNets
                     continue;
                 j.Qt = PuntoA(pts, s, true).z;
                 cambiati.Add(j);
-                ScriviNodo(j);
+                UpdateJunction(j, false, ns, numDec, false, false);
             }
             if (cambiati.Count == 0)
             {
