@@ -49,8 +49,8 @@ namespace Quatania.Tests
 
         private static XElement Junc(string handle, string nome, double x, double y, double qt, double h)
         {
-            XElement e = Ent("INSERT", handle, "RETE_Nord", new CdJunction { Nome = nome, H = h, Blocco = "Blocchi/Pozzetto 80x80.dwg", DimX = 0.8, DimY = 0.8 }, x, y, qt);
-            e.Add(new XAttribute("name", "Pozzetto 80x80"), new XAttribute("rotation", 0));
+            XElement e = Ent("INSERT", handle, "RETE_Nord", new CdJunction { Nome = nome, H = h, Blocco = "Blocchi/pozzetto 80x80.dwg", DimX = 0.8, DimY = 0.8 }, x, y, qt);
+            e.Add(new XAttribute("name", "pozzetto 80x80"), new XAttribute("rotation", 0));
             return e;
         }
 
@@ -127,12 +127,12 @@ namespace Quatania.Tests
         public void EditsGroupsOfJunctionsAndLinksAndRefusesAStretchToNoHeight()
         {
             string output = Palette("CLICK tsmi_multieditJunc", "10 11 12 20", "tb_stretch=-2", "b_ok", "tb_stretch=", "b_cancel",
-                "CLICK tsmi_multieditJunc", "10 11 12 20", "tb_updown=0.5", "cb_blocco=Pozzetto 100x100", "b_ok",
+                "CLICK tsmi_multieditJunc", "10 11 12 20", "tb_updown=0.5", "cb_blocco=pozzetto 100x100", "b_ok",
                 "CLICK tsmi_multieditLink", "20 21 10", "tb_diametro=0.5", "b_ok", "NODE tvJunkLink F1");
             Assert.Contains("Valore non accettato", output);
             Assert.Equal(new[] { 100.5, 98.5, 97.5 }, new[] { "F1", "F2", "F3" }.Select(n => Vertices(n)[0][2]));
             Assert.Equal(new[] { 2.0, 3, 2 }, new[] { "F1", "F2", "F3" }.Select(n => Element<CdJunction>(n).H));
-            Assert.All(new[] { "F1", "F2", "F3" }, n => Assert.Equal("Pozzetto 100x100", (string)Elements()[n].Attribute("name")));
+            Assert.All(new[] { "F1", "F2", "F3" }, n => Assert.Equal("pozzetto 100x100", (string)Elements()[n].Attribute("name")));
             Assert.Equal(new[] { 0.5, 0.5 }, new[] { "C1", "C2" }.Select(n => Element<CdLink>(n).Diameter));
             Assert.Contains("lv_data: Quota testa [m] = 100.50", output);
         }
