@@ -124,17 +124,23 @@ namespace Quatania.Tests
         }
 
         [Fact]
-        public void EditsGroupsOfJunctionsAndLinksAndRefusesAStretchToNoHeight()
+        public void EditsAGroupOfJunctionsAndRefusesAStretchToNoHeight()
         {
-            string output = Palette("CLICK tsmi_multieditJunc", "10 11 12 20", "tb_stretch=-2", "b_ok", "tb_stretch=", "b_cancel",
-                "CLICK tsmi_multieditJunc", "10 11 12 20", "tb_updown=0.5", "cb_blocco=pozzetto 100x100", "b_ok",
-                "CLICK tsmi_multieditLink", "20 21 10", "tb_diametro=0.5", "b_ok", "NODE tvJunkLink F1");
-            Assert.Contains("Valore non accettato", output);
+            string output = Palette("CLICK tsmi_multieditJunc", "10 11 12 20", "tb_stretch=-2", "b_ok", "tb_stretch=",
+                "tb_updown=0.5", "cb_blocco=pozzetto 100x100", "b_ok", "NODE tvJunkLink F1");
+            Assert.Contains("Valore non accettato: tb_stretch", output);
             Assert.Equal(new[] { 100.5, 98.5, 97.5 }, new[] { "F1", "F2", "F3" }.Select(n => Vertices(n)[0][2]));
             Assert.Equal(new[] { 2.0, 3, 2 }, new[] { "F1", "F2", "F3" }.Select(n => Element<CdJunction>(n).H));
             Assert.All(new[] { "F1", "F2", "F3" }, n => Assert.Equal("pozzetto 100x100", (string)Elements()[n].Attribute("name")));
-            Assert.Equal(new[] { 0.5, 0.5 }, new[] { "C1", "C2" }.Select(n => Element<CdLink>(n).Diameter));
             Assert.Contains("lv_data: Quota testa [m] = 100.50", output);
+        }
+
+        [Fact]
+        public void EditsAGroupOfLinks()
+        {
+            string output = Palette("CLICK tsmi_multieditLink", "20 21 10", "tb_diametro=0.5", "b_ok", "NODE tvJunkLink C2");
+            Assert.Equal(new[] { 0.5, 0.5 }, new[] { "C1", "C2" }.Select(n => Element<CdLink>(n).Diameter));
+            Assert.Contains("lv_data: Diametro [mm] = 500.0", output);
         }
 
         [Fact]
@@ -148,15 +154,15 @@ namespace Quatania.Tests
         }
 
         [Fact]
-        public void ErasingAJunctionTakesItsLinksOutOfTheNetAndUndoBringsThemBack()
+        public void ErasedLinksAndJunctionsLeaveTheNetAndUndoBringsThemBack()
         {
-            string[] shows = Palette("ERASE 12", "SHOW", "U", "NODE tvNet Nord").Split(new[] { "Comando: SHOW" }, StringSplitOptions.None);
-            Assert.DoesNotContain("F3", shows[1]);
-            Assert.DoesNotContain("C2", shows[1]);
-            Assert.Contains("tvJunkLink:     C1", shows[1]);
-            Assert.Contains("tvJunkLink:     F3", shows[2]);
-            Assert.Contains("tvJunkLink:     C2", shows[2]);
-            Assert.Equal(5, Elements().Count);
+            string[] shows = Palette("ERASE 20", "SHOW", "U", "NODE tvNet Nord", "SHOW", "ERASE 12").Split(new[] { "Comando: SHOW" }, StringSplitOptions.None);
+            Assert.DoesNotContain("C1", shows[1]);
+            Assert.Contains("tvJunkLink:     F1", shows[1]);
+            Assert.Contains("tvJunkLink:     C1", shows[2]);
+            Assert.DoesNotContain("F3", shows[3]);
+            Assert.DoesNotContain("C2", shows[3]);
+            Assert.Equal(new[] { "C1", "F1", "F2" }, Elements().Keys.OrderBy(n => n));
         }
 
         [Fact]

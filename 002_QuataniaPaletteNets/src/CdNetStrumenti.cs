@@ -19,8 +19,8 @@ namespace Quatania.PaletteNets
         /// <summary>
         /// Chiede il ramo e lo divide: sul punto dato (divType 0), sui suoi vertici interni (1) o a ogni
         /// passo dato lungo il ramo (2). In ogni punto il ramo finisce in un nuovo nodo e ne parte un
-        /// nuovo ramo con le sue proprietà; quote di testa, altezze dei nuovi nodi e offset dei rami su di
-        /// essi stanno tra quelli degli estremi in proporzione alla lunghezza. 0 se non divide (err dice
+        /// nuovo ramo con le sue proprietà; i nuovi nodi sono come quello iniziale, e quote di testa,
+        /// altezze e offset dei rami su di essi stanno tra quelli degli estremi in proporzione alla lunghezza. 0 se non divide (err dice
         /// perché, vuoto se l'utente ha annullato), 1 altrimenti.
         /// </summary>
         public int SplitLink(TranslationManager diz, int divType, NetSettings ns, int numDec, ref string err)
@@ -34,7 +34,10 @@ namespace Quatania.PaletteNets
             id.GetLayer(ref layer);
             string nome = CdNet.GetElementName(id);
             CdLink link = string.Equals(layer, Layer, StringComparison.OrdinalIgnoreCase) ? Rami.FirstOrDefault(l => l.Nome == nome) : null;
-            if (link == null || link.Vertici.Count < 2)
+            CdJunction jIn = null, jOut = null;
+            if (link != null)
+                GetLinkJunctions(link, out jIn, out jOut);
+            if (link == null || link.Vertici.Count < 2 || jIn == null || jOut == null)
             {
                 err = diz.TrMsg("L'entità selezionata non è un ramo della rete!");
                 return 0;
@@ -75,14 +78,11 @@ namespace Quatania.PaletteNets
                     err = diz.TrMsg("Il passo deve essere positivo e minore della lunghezza del ramo!");
                     return 0;
                 }
-                for (double s = passo; s < lung - TOLL; s += passo)
-                    pos.Add(s);
+                for (int k = 1; k * passo < lung - TOLL; k++)
+                    pos.Add(k * passo);
             }
             pos = pos.Distinct().OrderBy(s => s).ToList();
 
-            CdJunction jIn, jOut;
-            GetLinkJunctions(link, out jIn, out jOut);
-            CdJunction modello = jIn ?? jOut ?? new CdJunction();
             List<Point3DMgd> vertici = link.Vertici.ToList();
             double offIn = link.OffsetIN, offOut = link.OffsetOUT;
             Func<double, double, double, double> interp = (a, b, t) => a + (b - a) * t;
@@ -93,12 +93,12 @@ namespace Quatania.PaletteNets
             {
                 double t = s / lung;
                 CdJunction j = new CdJunction();
-                j.CopyProperties(modello);
-                j.FittingType = modello.FittingType;
+                j.CopyProperties(jIn);
+                j.FittingType = jIn.FittingType;
                 j.Nome = NuovoNome(ns.NodePrefix, Nodi.Select(n => n.Nome).Concat(nodi.Select(n => n.Nome)));
                 j.Ins = PuntoA(vertici, s);
-                j.Qt = jIn != null && jOut != null ? interp(jIn.Qt, jOut.Qt, t) : modello.Qt;
-                j.H = jIn != null && jOut != null ? interp(jIn.H, jOut.H, t) : modello.H;
+                j.Qt = interp(jIn.Qt, jOut.Qt, t);
+                j.H = interp(jIn.H, jOut.H, t);
                 nodi.Add(j);
             }
 

@@ -123,6 +123,8 @@ namespace CadHost
             // i comandi mandati in esecuzione dai plug-in durante questo (uno stesso una volta sola)
             List<string> sent = Pending.Distinct().ToList();
             Pending.Clear();
+            if (sent.Count > 0)
+                Out.WriteLine();
             sent.ForEach(Command);
         }
 
