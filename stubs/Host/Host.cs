@@ -245,7 +245,7 @@ namespace CadHost
                 else if (c is ListBox)
                     ((ListBox)c).SelectedIndex = ((ListBox)c).FindStringExact(value);
                 else if (c is TreeView)
-                    ((TreeView)c).SelectedNode = Ui.Nodes(((TreeView)c).Nodes).FirstOrDefault(n => ("/" + n.FullPath.Replace(((TreeView)c).PathSeparator, "/")).EndsWith("/" + value));
+                    ((TreeView)c).SelectedNode = Ui.FindNode((TreeView)c, value);
                 else if (c is CheckBox)
                     ((CheckBox)c).Checked = value == "1" || value.Equals("true", StringComparison.OrdinalIgnoreCase);
                 else

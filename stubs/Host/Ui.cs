@@ -75,11 +75,17 @@ namespace CadHost
         {
             string[] w = arg.Split(new[] { ' ' }, 2);
             TreeView tv = Find(w[0]) as TreeView;
-            TreeNode n = tv == null || w.Length < 2 ? null : Nodes(tv.Nodes).FirstOrDefault(x => ("/" + x.FullPath.Replace(tv.PathSeparator, "/")).EndsWith("/" + w[1]));
+            TreeNode n = tv == null || w.Length < 2 ? null : FindNode(tv, w[1]);
             if (n == null)
                 Host.Out.WriteLine("Nodo non trovato: " + arg);
             else
                 tv.SelectedNode = n;
+        }
+
+        /// <summary>Il primo nodo il cui percorso di testi, separati da '/', finisce con quello dato.</summary>
+        internal static TreeNode FindNode(TreeView tv, string path)
+        {
+            return Nodes(tv.Nodes).FirstOrDefault(x => ("/" + x.FullPath.Replace(tv.PathSeparator, "/")).EndsWith("/" + path));
         }
 
         internal static IEnumerable<TreeNode> Nodes(TreeNodeCollection nodes)
