@@ -1,3 +1,4 @@
+using System.Globalization;
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -21,11 +22,11 @@ namespace Quatania.Tests
         {
             dwg = Path.Combine(dir, "rete.xml");
             new XElement("drawing", new XElement("linetype", new XAttribute("name", "Continuous"), new XAttribute("description", "Solid")),
-                new XElement("layer", new XAttribute("name", "RETE_Nord"), new XAttribute("on", 1), XData("Nord", "Fognatura")),
+                HostSession.NetLayer("Nord", "Fognatura"),
                 Junc("10", "F1", 0, 0, 100, 2), Junc("11", "F2", 20, 0, 98, 3), Junc("12", "F3", 20, 10, 97, 2),
-                Ent("POLYLINE2D", "20", "RETE_Nord", Link("C1", "F1", "F2"), 0, 0, 0, 10, 0, 0, 20, 0, 0),
-                Ent("POLYLINE2D", "21", "RETE_Nord", Link("C2", "F2", "F3"), 20, 0, 0, 20, 10, 0),
-                Ent("POLYLINE3D", "30", "0", null, -5, 0, 101, 35, 0, 99), Ent("POLYLINE3D", "31", "0", null, -5, 50, 101, 35, 50, 99)).Save(dwg);
+                HostSession.Entity("POLYLINE2D", "20", "RETE_Nord", Link("C1", "F1", "F2"), "0,0,0 10,0,0 20,0,0"),
+                HostSession.Entity("POLYLINE2D", "21", "RETE_Nord", Link("C2", "F2", "F3"), "20,0,0 20,10,0"),
+                HostSession.Entity("POLYLINE3D", "30", "0", null, "-5,0,101 35,0,99"), HostSession.Entity("POLYLINE3D", "31", "0", null, "-5,50,101 35,50,99")).Save(dwg);
         }
 
         public void Dispose()
@@ -34,24 +35,10 @@ namespace Quatania.Tests
             Directory.Delete(dir, true);
         }
 
-        private static XElement XData(params string[] values)
-        {
-            return new XElement("xdata", new XAttribute("app", CdNetManager.APP_NETWORKS), values.Select(v => new XElement("s", v)));
-        }
-
-        private static XElement Ent(string type, string handle, string layer, object element, params double[] xyz)
-        {
-            string nome = (string)element?.GetType().GetProperty("Nome").GetValue(element);
-            return new XElement("entity", new XAttribute("type", type), new XAttribute("handle", handle), new XAttribute("layer", layer),
-                Enumerable.Range(0, xyz.Length / 3).Select(i => new XElement("v", new XAttribute("x", xyz[3 * i]), new XAttribute("y", xyz[3 * i + 1]), new XAttribute("z", xyz[3 * i + 2]))),
-                element == null ? null : XData(nome, ObjectSerializer.ToXmlString(element)));
-        }
-
         private static XElement Junc(string handle, string nome, double x, double y, double qt, double h)
         {
-            XElement e = Ent("INSERT", handle, "RETE_Nord", new CdJunction { Nome = nome, H = h, Blocco = "Blocchi/pozzetto 80x80.dwg", DimX = 0.8, DimY = 0.8 }, x, y, qt);
-            e.Add(new XAttribute("name", "pozzetto 80x80"), new XAttribute("rotation", 0));
-            return e;
+            return HostSession.Entity("INSERT", handle, "RETE_Nord", new CdJunction { Nome = nome, H = h, Blocco = "Blocchi/pozzetto 80x80.dwg", DimX = 0.8, DimY = 0.8 },
+                string.Format(CultureInfo.InvariantCulture, "{0},{1},{2}", x, y, qt), new XAttribute("name", "pozzetto 80x80"), new XAttribute("rotation", 0));
         }
 
         private static CdLink Link(string nome, string jIn, string jOut)

@@ -23,11 +23,11 @@ namespace Quatania.Tests
             dwg = Path.Combine(dir, "dis.xml");
             CdLink c1 = new CdLink { Nome = "C1", J_in = "F1", J_out = "F2", OffsetIN = 0.5, OffsetOUT = 0.2 };
             new XElement("drawing", new XElement("linetype", new XAttribute("name", "Continuous"), new XAttribute("description", "Solid")),
-                Net("Nord", "Fognatura"), Net("Est", "Acquedotto"),
-                Element("INSERT", "100", "Nord", new CdJunction { Nome = "F1", Qt = 100, H = 1.5, Blocco = "pozzetto 80x80" }, "name='pozzetto 80x80'", "10,20,100"),
-                Element("INSERT", "101", "Nord", new CdJunction { Nome = "F2", Qt = 99.5, H = 1.5, Blocco = "pozzetto 80x80" }, "name='pozzetto 80x80'", "40,60,99.5"),
-                Element("POLYLINE2D", "102", "Nord", c1, "", "10,20,0", "40,60,0"),
-                Element("INSERT", "103", "Est", new CdJunction { Nome = "A1", Blocco = "pozzetto 60x60" }, "name='pozzetto 60x60'", "5,5,0"),
+                HostSession.NetLayer("Nord", "Fognatura"), HostSession.NetLayer("Est", "Acquedotto"),
+                HostSession.Entity("INSERT", "100", "RETE_Nord", new CdJunction { Nome = "F1", Qt = 100, H = 1.5, Blocco = "pozzetto 80x80" }, "10,20,100", new XAttribute("name", "pozzetto 80x80")),
+                HostSession.Entity("INSERT", "101", "RETE_Nord", new CdJunction { Nome = "F2", Qt = 99.5, H = 1.5, Blocco = "pozzetto 80x80" }, "40,60,99.5", new XAttribute("name", "pozzetto 80x80")),
+                HostSession.Entity("POLYLINE2D", "102", "RETE_Nord", c1, "10,20,0 40,60,0"),
+                HostSession.Entity("INSERT", "103", "RETE_Est", new CdJunction { Nome = "A1", Blocco = "pozzetto 60x60" }, "5,5,0", new XAttribute("name", "pozzetto 60x60")),
                 XElement.Parse("<entity type='POLYLINE2D' handle='1A' layer='0'><v x='10' y='20'/><v x='40' y='20' bulge='1'/>" +
                     "<v x='40' y='40' bulge='-1'/><v x='40' y='60'/></entity>")).Save(dwg);
         }
@@ -36,19 +36,6 @@ namespace Quatania.Tests
         {
             HostSession.End();
             Directory.Delete(dir, true);
-        }
-
-        private static XElement Net(string name, string type)
-        {
-            return XElement.Parse("<layer name='RETE_" + name + "' on='1'><xdata app='CD_RETI_TECNOLOGICHE'><s>" + name + "</s><s>" + type + "</s></xdata></layer>");
-        }
-
-        private static XElement Element(string type, string handle, string net, object data, string props, params string[] pts)
-        {
-            XElement e = XElement.Parse("<entity type='" + type + "' handle='" + handle + "' layer='RETE_" + net + "' " + props + "/>");
-            e.Add(pts.Select(p => p.Split(',')).Select(p => new XElement("v", new XAttribute("x", p[0]), new XAttribute("y", p[1]), new XAttribute("z", p[2]))));
-            e.Add(new XElement("xdata", new XAttribute("app", "CD_RETI_TECNOLOGICHE"), new XElement("s", data is CdLink ? ((CdLink)data).Nome : ((CdJunction)data).Nome), new XElement("s", ObjectSerializer.ToXmlString(data))));
-            return e;
         }
 
         private string Palette(params string[] lines)

@@ -38,18 +38,9 @@ namespace Quatania.Tests
             var t1 = new CdLink { Nome = "T1", Diameter = 0.1, Thickness = 0.01, OffsetIN = 0.2, J_in = "A1", J_out = "A2", Material = "PVC" };
             var t2 = new CdLink { Nome = "T2", Diameter = diameterT2, Thickness = 0.02, OffsetOUT = 0.1, J_in = "A2", J_out = "A3", Material = "Calcestruzzo" };
             File.WriteAllText(dwg, new XElement("drawing",
-                new XElement("layer", new XAttribute("name", "RETE_Nord"), new XAttribute("on", 1), new XElement("xdata", new XAttribute("app", CdNetManager.APP_NETWORKS),
-                    new XElement("s", "Nord"), new XElement("s", "Acquedotto"))),
-                Element("INSERT", "A1", a1, "0,0,100"), Element("INSERT", "A2", a2, "10,0,99.5"), Element("INSERT", "A3", a3, "10,10,99"),
-                Element("POLYLINE2D", "T1", t1, "0,0,0 10,0,0"), Element("POLYLINE2D", "T2", t2, "10,0,0 10,5,0 10,10,0")).ToString());
-        }
-
-        private static XElement Element(string type, string name, object el, string vertices)
-        {
-            return new XElement("entity", new XAttribute("type", type), new XAttribute("layer", "RETE_Nord"),
-                vertices.Split(' ').Select(v => v.Split(',')).Select(v => new XElement("v", new XAttribute("x", v[0]), new XAttribute("y", v[1]), new XAttribute("z", v[2]))),
-                new XElement("xdata", new XAttribute("app", CdNetManager.APP_NETWORKS),
-                    new XElement("s", name), new XElement("s", ObjectSerializer.ToXmlString(el))));
+                HostSession.NetLayer("Nord", "Acquedotto"),
+                HostSession.Entity("INSERT", null, "RETE_Nord", a1, "0,0,100"), HostSession.Entity("INSERT", null, "RETE_Nord", a2, "10,0,99.5"), HostSession.Entity("INSERT", null, "RETE_Nord", a3, "10,10,99"),
+                HostSession.Entity("POLYLINE2D", null, "RETE_Nord", t1, "0,0,0 10,0,0"), HostSession.Entity("POLYLINE2D", null, "RETE_Nord", t2, "10,0,0 10,5,0 10,10,0")).ToString());
         }
 
         private string Palette(params string[] lines)
