@@ -79,13 +79,8 @@ namespace Quatania.PaletteNets
         public void ReadNetworksFromDrawing()
         {
             Reti.Clear();
-            ITableUtilsMgd tu = CADFactory.GetTableUtils();
-            CADDatoArrayMgd layers = new CADDatoArrayMgd();
-            tu.FindTableRecordsByNamePrefix(layers, 10051, LAYER_NET_PREFIX, null);
-            foreach (CADDatoArrayMgd.CADDato l in layers)
+            foreach (ITableRecordIDMgd rec in NetLayers())
             {
-                ITableRecordIDMgd rec;
-                tu.FindTableRecord(out rec, 10051, l.GetStringa(), null);
                 CADDatoArrayMgd xd = new CADDatoArrayMgd();
                 rec.GetXData(APP_NETWORKS, xd);
                 if (xd.GetCount() < 2 || !NetTypes.ContainsKey(xd[1].GetStringa()))
@@ -102,14 +97,8 @@ namespace Quatania.PaletteNets
         public void SaveNetworksInDrawing()
         {
             ITableUtilsMgd tu = CADFactory.GetTableUtils();
-            CADDatoArrayMgd layers = new CADDatoArrayMgd();
-            tu.FindTableRecordsByNamePrefix(layers, 10051, LAYER_NET_PREFIX, null);
-            foreach (CADDatoArrayMgd.CADDato l in layers)
-            {
-                ITableRecordIDMgd rec;
-                tu.FindTableRecord(out rec, 10051, l.GetStringa(), null);
+            foreach (ITableRecordIDMgd rec in NetLayers())
                 rec.SetXData(APP_NETWORKS, new CADDatoArrayMgd());
-            }
             foreach (CdNet net in Reti)
             {
                 CADDatoArrayMgd xd = new CADDatoArrayMgd();
@@ -117,6 +106,24 @@ namespace Quatania.PaletteNets
                 xd.Add(1000, net.Tipo);
                 tu.CreateTableRecord(10051, net.Layer).SetXData(APP_NETWORKS, xd);
             }
+        }
+
+        /// <summary>
+        /// I layer del disegno con il prefisso delle reti.
+        /// </summary>
+        private static List<ITableRecordIDMgd> NetLayers()
+        {
+            ITableUtilsMgd tu = CADFactory.GetTableUtils();
+            CADDatoArrayMgd layers = new CADDatoArrayMgd();
+            tu.FindTableRecordsByNamePrefix(layers, 10051, LAYER_NET_PREFIX, null);
+            List<ITableRecordIDMgd> recs = new List<ITableRecordIDMgd>();
+            foreach (CADDatoArrayMgd.CADDato l in layers)
+            {
+                ITableRecordIDMgd rec;
+                tu.FindTableRecord(out rec, 10051, l.GetStringa(), null);
+                recs.Add(rec);
+            }
+            return recs;
         }
     }
 }
