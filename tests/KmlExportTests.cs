@@ -112,10 +112,11 @@ namespace Quatania.Tests
         public void UnknownOrEmptySystemExportsNothing()
         {
             string ents = "<entity type='POINT'>" + V(514000, 5035000) + "</entity>";
-            Export(ents, "ALL", "txtSistema=UTM99X", "btnOK");
+            string output = Export(ents, "ALL", "txtSistema=UTM99X", "btnOK", "OK");
+            Assert.Contains("Scegliere il sistema di coordinate di origine.", output);
             Assert.False(File.Exists(Kml));
 
-            string output = Export(ents, "ALL", "btnOK", "OK");
+            output = Export(ents, "ALL", "btnOK", "OK");
             Assert.Contains("Scegliere il sistema di coordinate di origine.", output);
             Assert.DoesNotContain("Save", output);
             Assert.False(File.Exists(Kml));

@@ -58,13 +58,13 @@ namespace Quatania.ge_exp
             Controls.Add(btnAnnulla);
         }
 
-        // Il codice del sistema passa così com'è; descrizione e proiezione vengono dalla libreria dei sistemi.
+        // Descrizione e proiezione vengono dalla libreria dei sistemi; un codice che non conosce viene svuotato, come il geoide.
         private void BtnOK_Click(object sender, EventArgs e)
         {
             Codice.Clear().Append(txtSistema.Text.Trim());
             CartSystDesc.Clear();
-            if (Codice.Length > 0)
-                Main.InizializzaDesc(Codice, CartSystDesc, cartsystcod);
+            if (Codice.Length > 0 && Main.InizializzaDesc(Codice, CartSystDesc, cartsystcod) == 0)
+                Codice.Clear();
 
             Geoidcode.Clear().Append(txtGeoide.Text.Trim());
             if (Geoidcode.Length > 0)
