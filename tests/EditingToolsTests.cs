@@ -125,7 +125,10 @@ namespace Quatania.Tests
         [Fact]
         public void EditsAGroupOfLinks()
         {
-            string output = Palette("CLICK tsmi_multieditLink", "20 21 10", "tb_diametro=0.5", "b_ok", "NODE tvJunkLink C2");
+            // C2 scende di 1 m in F3 (H 2): con il diametro 1 non ci sta più, anche se C1, il primo, sì
+            string output = Palette("CLICK tsmi_multieditLink", "21", "tb_offsetOUT=1", "b_ok", "CLICK tsmi_multieditLink", "20 21", "tb_diametro=1", "b_ok", "",
+                "CLICK tsmi_multieditLink", "20 21 10", "tb_diametro=0.5", "b_ok", "NODE tvJunkLink C2");
+            Assert.Contains("Valore non accettato: tb_diametro", output);
             Assert.Equal(new[] { 0.5, 0.5 }, new[] { "C1", "C2" }.Select(n => Element<CdLink>(n).Diameter));
             Assert.Contains("lv_data: Diametro [mm] = 500.0", output);
         }

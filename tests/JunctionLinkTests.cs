@@ -73,15 +73,21 @@ namespace Quatania.Tests
             foreach (string row in new[] { "Tipo nodo = Pozzetto", "Quota fondo [m] = 99.50", "Altezza [m] = 2.00", "Nome blocco = pozzetto 80x80",
                 "Materiale = Calcestruzzo", "Dimensione X [m] = 0.80", "Spessore base [m] = 0.20" })
                 Assert.Contains("lv_data: " + row + "\n", output);
+
+            Palette("NODE tvNet Nord", "CLICK b_addJunc", "80,20", "cb_blocco_IN=pozzetto 100x100", "tb_nome_IN=F4", "b_ok",
+                "NODE tvNet Est", "CLICK b_addJunc", "90,20", "cb_blocco_IN=raccordo", "tb_nome_IN=A2", "b_ok");
+            Assert.Equal(new object[] { "pozzetto 100x100", 1.0, CdJunction.JUNCTION_TYPE.FITTING }, new object[] { (string)Entity("F4").Attribute("name"),
+                Data<CdJunction>(Entity("F4")).DimX, Data<CdJunction>(Entity("A2")).Tipo });
         }
 
         [Fact]
         public void AddsALinkFromAJunctionPickedByItsBlockToANewPoint()
         {
-            string output = Palette("NODE tvNet Nord", "CLICK b_addLink", "101", "70,100", "", "tb_Q_OUT=98", "tb_H_OUT=1.5",
+            string output = Palette("NODE tvNet Nord", "CLICK b_addLink", "101", "70,100", "", "cb_blocco_OUT=pozzetto 100x100", "tb_Q_OUT=98", "tb_H_OUT=1.5",
                 "tb_offset_IN=0.3", "tb_offset_OUT=0.1", "b_ok", "NODE tvJunkLink C2");
             Assert.Equal("40,60,0 70,100,0", Points(Entity("C2")));
             Assert.Equal("70,100,98", Points(Entity("F3")));
+            Assert.Equal("pozzetto 100x100", (string)Entity("F3").Attribute("name"));
             Assert.Equal(new[] { "F2", "F3" }, new[] { Data<CdLink>(Entity("C2")).J_in, Data<CdLink>(Entity("C2")).J_out });
             // dislivello (98 + 0.3) - (96.5 + 0.1) = 1.7 su 50 m in pianta
             foreach (string row in new[] { "Lunghezza 2D [m] = 50.00", "Lunghezza 3D [m] = 50.03", "Pendenza [%] = 3.40", "Dislivello [m] = 1.70" })
@@ -162,6 +168,9 @@ namespace Quatania.Tests
             Assert.Equal("10 20 10", view());
             Palette("NODE tvNet Nord", "NODE tvJunkLink C1", "CLICK tsmi_zoom_ramo");
             Assert.Equal("25 40 40", view());
+            // circolare dalla griglia (DimY NaN): l'ingombro è il diametro, 3 m
+            Palette("NODE tvNet Nord", "CLICK b_edit", "100", "b_prop_IN", "dgv[1,0]=Circolare", "dgv[1,3]=3", "dgv[0,7]", "b_ok", "NODE tvJunkLink F1", "CLICK tsmi_zoom_nodo");
+            Assert.Equal("10 20 30", view());
         }
 
         [Fact]

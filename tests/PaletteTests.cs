@@ -19,7 +19,8 @@ namespace Quatania.Tests
         {
             dwg = Path.Combine(dir, "dis.xml");
             File.WriteAllText(dwg, "<drawing><linetype name='Continuous' description='Solid' /><linetype name='DASHED' description='Dashed' />" +
-                "<layer name='RETE_Esistente' on='1'><xdata app='CD_RETI_TECNOLOGICHE'><s>Esistente</s><s>Acquedotto</s></xdata></layer></drawing>");
+                "<layer name='RETE_Esistente' on='1'><xdata app='CD_RETI_TECNOLOGICHE'><s>Esistente</s><s>Acquedotto</s></xdata></layer>" +
+                "<layer name='RETE_Sconosciuta' on='1'><xdata app='CD_RETI_TECNOLOGICHE'><s>Sconosciuta</s><s>Gasdotto</s></xdata></layer></drawing>");
         }
 
         public void Dispose()
@@ -62,6 +63,7 @@ namespace Quatania.Tests
             Assert.Equal(2, output.Split(new[] { "Nome già esistente!" }, StringSplitOptions.None).Length - 1 + output.Split(new[] { "Inserire un nome!" }, StringSplitOptions.None).Length - 1);
             Assert.Contains("tvNet:   Fognatura\ntvNet:     Nord", output.Replace("\r", ""));
             Assert.Equal(new[] { "Nord", "Fognatura" }, Layer("RETE_Nord").Element("xdata").Elements().Select(e => e.Value));
+            Assert.Equal(new[] { "Sconosciuta", "Gasdotto" }, Layer("RETE_Sconosciuta").Element("xdata").Elements().Select(e => e.Value));
         }
 
         [Fact]
@@ -124,10 +126,11 @@ namespace Quatania.Tests
         public void FollowsTheHostsDrawingsAndItsExitButton()
         {
             string other = Path.Combine(dir, "altro.xml");
-            File.WriteAllText(other, "<drawing><layer name='RETE_Sud' on='1'><xdata app='CD_RETI_TECNOLOGICHE'><s>Sud</s><s>Cavidotti</s></xdata></layer></drawing>");
-            string output = Palette("OPEN " + other, "SHOW", "CLOSE", "SHOW", "CLOSE", "SHOW");
+            new XElement("drawing", HostSession.NetLayer("Sud", "Cavidotti"), HostSession.Entity("INSERT", "50", "RETE_Sud", new CdJunction { Nome = "S1" }, "1,1,0")).Save(other);
+            string output = Palette("OPEN " + other, "NODE tvNet Sud", "SELECT 50", "SHOW", "CLOSE", "SHOW", "CLOSE", "SHOW");
             string[] shows = output.Split(new[] { "Comando: SHOW" }, StringSplitOptions.None);
             Assert.Contains("Sud", shows[1]);
+            Assert.Contains("tvJunkLink:     S1  <", shows[1]);
             Assert.DoesNotContain("Esistente", shows[1]);
             Assert.Contains("Esistente", shows[2]);
             Assert.DoesNotContain("tvNet", shows[3]);

@@ -178,8 +178,9 @@ namespace Quatania.Tests
             Assert.Equal(new double[] { 10, 5, 10 }, CadHost.Host.View);
             Assert.Empty(Solids());
 
-            Palette("CLICK tsmi_rete3D", "OK");
+            Palette("CLICK tsmi_imposta3D", "ck_RamiAsse=1", "", "CLICK tsmi_rete3D", "OK");
             Dictionary<string, XElement> solids = Solids();
+            Assert.Equal(0.3, Pt(solids["T1"].Elements("v").First())[0], 6);
             Assert.Equal(new[] { "A1", "A2", "A3", "T1", "T2" }, solids.Keys.OrderBy(k => k));
             Assert.All(solids.Values, s => Assert.Equal("RETE_Nord_3D", (string)s.Attribute("layer")));
             Assert.Equal(new[] { "BOX", "0.6", "0.1", "0.15" }, new[] { "primitive", "dimY", "wall", "base" }.Select(a => (string)solids["A1"].Attribute(a)));

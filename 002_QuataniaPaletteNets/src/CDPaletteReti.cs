@@ -178,7 +178,7 @@ namespace Quatania.PaletteNets
 
             tsmi_imposta3D.Click += new EventHandler(Tsmi_imposta3D_Click);
 
-            // These handlers are attached to the document passed in.
+            // These handlers are attached to the document passed in, then follow the current one.
             dwg.ImpliedSelectionChanged += new EventHandler(Dwg_ImpliedSelectionChanged);
             dwg.CommandEnded += new CommandEventHandler(Dwg_CommandEnded);
             InitForm();
@@ -1291,8 +1291,12 @@ namespace Quatania.PaletteNets
             // After Close the palette is not rebuilt on document switches.
             if (paletteRemoved) return;
             if (e.Document == null || e.Document.Database == null) return;
-            // The panel follows the active document and is rebuilt from its drawing.
+            // The panel and its document handlers follow the active document; the panel is rebuilt from its drawing.
+            dwg.ImpliedSelectionChanged -= Dwg_ImpliedSelectionChanged;
+            dwg.CommandEnded -= Dwg_CommandEnded;
             dwg = e.Document;
+            dwg.ImpliedSelectionChanged += new EventHandler(Dwg_ImpliedSelectionChanged);
+            dwg.CommandEnded += new CommandEventHandler(Dwg_CommandEnded);
             if (_parent != null)
             {
                 _parent.Visible = true;

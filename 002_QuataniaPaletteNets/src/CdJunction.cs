@@ -59,11 +59,11 @@ namespace Quatania.PaletteNets
         }
 
         /// <summary>
-        /// Centra la vista sul nodo.
+        /// Centra la vista sul nodo (un nodo circolare ha per ingombro il diametro DimX).
         /// </summary>
         public void Zoom()
         {
-            double d = System.Math.Max(System.Math.Max(DimX, DimY), 1) * 5;
+            double d = System.Math.Max(Shape == JUNCTION_SHAPE.CIRCLE ? DimX : System.Math.Max(DimX, DimY), 1) * 5;
             CADFactory.GetGeneralUtils().Zoom(new Point3DMgd(Ins.x - d, Ins.y - d, 0), new Point3DMgd(Ins.x + d, Ins.y + d, 0));
         }
     }

@@ -79,12 +79,8 @@ namespace Quatania.PaletteNets
         public void ReadNetworksFromDrawing()
         {
             Reti.Clear();
-            foreach (ITableRecordIDMgd rec in NetLayers())
+            foreach (CADDatoArrayMgd xd in NetLayers().Values)
             {
-                CADDatoArrayMgd xd = new CADDatoArrayMgd();
-                rec.GetXData(APP_NETWORKS, xd);
-                if (xd.GetCount() < 2 || !NetTypes.ContainsKey(xd[1].GetStringa()))
-                    continue;
                 CdNet net = new CdNet(xd[0].GetStringa(), xd[1].GetStringa());
                 net.LoadFromDrawing();
                 Reti.Add(net);
@@ -92,12 +88,12 @@ namespace Quatania.PaletteNets
         }
 
         /// <summary>
-        /// Scrive le reti nei layer del disegno; i layer delle reti tolte perdono nome e tipo.
+        /// Scrive le reti nei layer del disegno; i layer delle reti tolte perdono nome e tipo, quelli dei tipi non installati li tengono.
         /// </summary>
         public void SaveNetworksInDrawing()
         {
             ITableUtilsMgd tu = CADFactory.GetTableUtils();
-            foreach (ITableRecordIDMgd rec in NetLayers())
+            foreach (ITableRecordIDMgd rec in NetLayers().Keys)
                 rec.SetXData(APP_NETWORKS, new CADDatoArrayMgd());
             foreach (CdNet net in Reti)
             {
@@ -109,19 +105,22 @@ namespace Quatania.PaletteNets
         }
 
         /// <summary>
-        /// I layer del disegno con il prefisso delle reti.
+        /// I layer del disegno con il prefisso delle reti e, nei dati estesi, un tipo installato; con i loro dati estesi.
         /// </summary>
-        private static List<ITableRecordIDMgd> NetLayers()
+        private Dictionary<ITableRecordIDMgd, CADDatoArrayMgd> NetLayers()
         {
             ITableUtilsMgd tu = CADFactory.GetTableUtils();
             CADDatoArrayMgd layers = new CADDatoArrayMgd();
             tu.FindTableRecordsByNamePrefix(layers, 10051, LAYER_NET_PREFIX, null);
-            List<ITableRecordIDMgd> recs = new List<ITableRecordIDMgd>();
+            Dictionary<ITableRecordIDMgd, CADDatoArrayMgd> recs = new Dictionary<ITableRecordIDMgd, CADDatoArrayMgd>();
             foreach (CADDatoArrayMgd.CADDato l in layers)
             {
                 ITableRecordIDMgd rec;
                 tu.FindTableRecord(out rec, 10051, l.GetStringa(), null);
-                recs.Add(rec);
+                CADDatoArrayMgd xd = new CADDatoArrayMgd();
+                rec.GetXData(APP_NETWORKS, xd);
+                if (xd.GetCount() >= 2 && NetTypes.ContainsKey(xd[1].GetStringa()))
+                    recs[rec] = xd;
             }
             return recs;
         }

@@ -152,6 +152,7 @@ namespace Quatania.PaletteNets
                 if (junc_ref != null)
                 {
                     IN.CopyProperties(junc_ref);
+                    IN_default = junc_ref;
                 }
             }
             else if (sender == cb_blocco_OUT && cb_tipoOUT.Items.Count == 2)
@@ -166,6 +167,7 @@ namespace Quatania.PaletteNets
                 if (junc_ref != null)
                 {
                     OUT.CopyProperties(junc_ref);
+                    OUT_default = junc_ref;
                 }
             }
         }
@@ -572,8 +574,8 @@ namespace Quatania.PaletteNets
             string bloccoIN = cb_blocco_IN.Text;
             if (!isEdit)
             {
-                // Block defaults looked up at open in add mode. SetData copies them onto the node
-                // unless the property dialog cleared them.
+                // Block defaults looked up at open in add mode, and again when a block is chosen.
+                // SetData copies them onto the node unless the property dialog cleared them.
                 IN_default = netman.NetJunctions[net.Tipo].FirstOrDefault(
                     t => t.Blocco.ToLower().EndsWith(bloccoIN + ".dwg"));
             }

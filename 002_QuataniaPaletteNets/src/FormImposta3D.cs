@@ -25,12 +25,14 @@ namespace Quatania.PaletteNets
         }
 
         /// <summary>
-        /// This runs on every close, OK or Cancel. Text that doesn't parse keeps the form open, and
-        /// parseable text is written to ns either way. Parsing and the initial ToString both use
+        /// This runs on every close; only OK is checked and written to ns, Cancel leaves ns as it was.
+        /// Text that doesn't parse keeps the form open. Parsing and the initial ToString both use
         /// the current culture, so the separator matches, e.g. 0,5 under Italian settings.
         /// </summary>
         private void FormImposta3D_FormClosing(object sender, FormClosingEventArgs e)
         {
+            if (this.DialogResult != DialogResult.OK)
+                return;
             double d=0.0;
             if(!double.TryParse(tb_CutOnFitting.Text, out d))
             {

@@ -397,12 +397,12 @@ namespace Quatania.PaletteNets
 
             foreach (CdLink ramo in rami)
             {
-                if (targetDiameter == -1)
+                if (diametro == -1)
                 {
                     targetDiameter = ramo.Diameter;
                 }
 
-                if (targetThick == -1)
+                if (thick == -1)
                 {
                     targetThick = ramo.Thickness;
                 }
@@ -451,17 +451,17 @@ namespace Quatania.PaletteNets
 
             foreach (CdLink ramo in rami)
             {
-                if (targetOffIN == -1)
+                if (offsetIN == -1)
                 {
                     targetOffIN = ramo.OffsetIN;
                 }
 
-                if (targetOffOUT == -1)
+                if (offsetOUT == -1)
                 {
                     targetOffOUT = ramo.OffsetOUT;
                 }
 
-                if(targetThick == -1)
+                if(thick == -1)
                 {
                     targetThick = ramo.Thickness;
                 }
