@@ -30,6 +30,8 @@ namespace Quatania.PaletteNets
         /// <summary>Dimensione X interna, o diametro per i pozzetti circolari [m].</summary>
         public double DimX { get; set; }
         public double DimY { get; set; }
+        /// <summary>Ingombro in pianta [m]: il diametro DimX per i nodi circolari (DimY non c'è), se no la dimensione maggiore.</summary>
+        public double Ingombro { get { return Shape == JUNCTION_SHAPE.CIRCLE ? DimX : System.Math.Max(DimX, DimY); } }
         public double WallThick { get; set; }
         public double BaseThick { get; set; }
         /// <summary>Rotazione del blocco [rad].</summary>
@@ -59,11 +61,11 @@ namespace Quatania.PaletteNets
         }
 
         /// <summary>
-        /// Centra la vista sul nodo (un nodo circolare ha per ingombro il diametro DimX).
+        /// Centra la vista sul nodo.
         /// </summary>
         public void Zoom()
         {
-            double d = System.Math.Max(Shape == JUNCTION_SHAPE.CIRCLE ? DimX : System.Math.Max(DimX, DimY), 1) * 5;
+            double d = System.Math.Max(Ingombro, 1) * 5;
             CADFactory.GetGeneralUtils().Zoom(new Point3DMgd(Ins.x - d, Ins.y - d, 0), new Point3DMgd(Ins.x + d, Ins.y + d, 0));
         }
     }

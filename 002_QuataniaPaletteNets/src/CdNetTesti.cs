@@ -47,7 +47,7 @@ namespace Quatania.PaletteNets
             foreach (CdJunction j in nodi)
             {
                 //righe a destra in alto del nodo, dall'alto in basso
-                double d = (j.Shape == CdJunction.JUNCTION_SHAPE.CIRCLE ? j.DimX : Math.Max(j.DimX, j.DimY)) / 2 + h / 2;
+                double d = j.Ingombro / 2 + h / 2;
                 List<string> righe = campiNodo.Where(c => CampiNodo.Any(t => t[0] == c)).ToList();
                 for (int k = 0; k < righe.Count; k++)
                     Testo(TestoNodo(j, righe[k], fmt), new Point3DMgd(j.Ins.x + d, j.Ins.y + d - k * 1.5 * h, 0), h, 0, j.Nome, "N", righe[k]);
