@@ -87,6 +87,7 @@ namespace Quatania.Tests
             Assert.Equal(4, Coords(hatch.Descendants(K + "outerBoundaryIs").Single()).Length);
             Assert.Equal(4, Coords(hatch.Descendants(K + "innerBoundaryIs").Single()).Length);
             Assert.All(Coords(hatch), c => Assert.Equal(115, c[2]));
+            Assert.Equal("Nome: P1<br/>Codice: C1", new Quatania.ge_exp.Main().formatBlockDesc("P1\\PC1"));
         }
 
         [Fact]

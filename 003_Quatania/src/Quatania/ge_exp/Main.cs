@@ -180,6 +180,9 @@ namespace Quatania.ge_exp
 
             isInMulty3dFace = 0;
             Editor ed = AcadApp.DocumentManager.MdiActiveDocument.Editor;
+            CultureInfo origuiCulture = System.Threading.Thread.CurrentThread.CurrentUICulture;
+            CultureInfo origsysCulture = System.Threading.Thread.CurrentThread.CurrentCulture;
+            Cursor saveCursor = Cursor.Current;
             try
             {
                 // On a cancelled or empty selection the native buffers are still released before
@@ -226,16 +229,12 @@ namespace Quatania.ge_exp
                 ed.WriteMessage("You selected " + _originCartSystDesc + " as your local coordinate system\n");
                 ed.WriteMessage("You selected " + _originGeoidDesc + " as your local geoid\n");
 
-                Cursor saveCursor = Cursor.Current;
                 Cursor.Current = Cursors.WaitCursor;
 
                 // The source system code comes from the dialog and the target is always WGS84. The
                 // capacity of 64 is the buffer size handed to the native converter.
                 sistemaIn = new StringBuilder(_originCartSystCode, 64);
                 sistemaOut = new StringBuilder("WGS84", 64);
-
-                CultureInfo origuiCulture = System.Threading.Thread.CurrentThread.CurrentUICulture;
-                CultureInfo origsysCulture = System.Threading.Thread.CurrentThread.CurrentCulture;
 
                 // en-US is forced during conversion so that double.ToString writes a dot as the
                 // decimal separator in the coord strings and KML values. The user's cultures are
@@ -333,6 +332,14 @@ namespace Quatania.ge_exp
             {
                 ed.WriteMessage(ex.Message);
             }
+            finally
+            {
+                // Also when a conversion fails or an exception stops the export.
+                FreeUnmanagedMemory();
+                System.Threading.Thread.CurrentThread.CurrentUICulture = origuiCulture;
+                System.Threading.Thread.CurrentThread.CurrentCulture = origsysCulture;
+                Cursor.Current = saveCursor;
+            }
         }
 
         /// <summary>
@@ -396,8 +403,8 @@ namespace Quatania.ge_exp
                 // the assembly.
                 int i = assemName.LastIndexOf("\\");
                 assemName = assemName.Remove(i + 1);
-                StreamReader inFile = new StreamReader(assemName + fileName);
-                langStr = inFile.ReadToEnd();
+                using (StreamReader inFile = new StreamReader(assemName + fileName))
+                    langStr = inFile.ReadToEnd();
             }
             catch (Exception)
             {
@@ -420,7 +427,7 @@ namespace Quatania.ge_exp
         public string convertString(Double number)
         {
             String block1 = (Math.Sign(number) * Math.Floor(Math.Abs(number))).ToString();
-            String block2 = (number - Math.Sign(number) * Math.Floor(Math.Abs(number))).ToString();
+            String block2 = (number - Math.Sign(number) * Math.Floor(Math.Abs(number))).ToString("0.###############");
             if (Math.Sign(number) == Math.Sign(-1))
             {
                 if (block2.Length > 3)
@@ -1250,7 +1257,7 @@ namespace Quatania.ge_exp
             else
                 descrLoc = "Nome: ";
 
-            int i = 0;
+            int i = descrLoc.StartsWith(k_blockrefIdf, StringComparison.Ordinal) ? k_blockrefIdf.Length : 0;
             int r = 0;
             while (desc.Length > 2 && i < desc.Length - 1)
             {
@@ -1274,7 +1281,7 @@ namespace Quatania.ge_exp
                     i++;
                 }
             }
-            return descrLoc;
+            return descrLoc + desc.Substring(i);
         }
         /// <summary>
         /// Returns bytes in alpha, blue, green, red order, the order KML colours use. Each value
