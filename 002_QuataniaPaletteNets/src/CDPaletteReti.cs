@@ -1321,6 +1321,8 @@ namespace Quatania.PaletteNets
                 // was added under.
                 _parent.RemovePalette(this.PaletteName);
                 paletteRemoved = true;
+                dwg.ImpliedSelectionChanged -= Dwg_ImpliedSelectionChanged;
+                dwg.CommandEnded -= Dwg_CommandEnded;
             }
         }
         #endregion
@@ -1350,11 +1352,15 @@ namespace Quatania.PaletteNets
                 System.Drawing.Image img = null;
                 TreeNode node=null;
                 // An empty image path gives the type node image 0. Otherwise the bitmap is loaded
-                // from the path and stored under the type name.
+                // from the path, once, as a copy that leaves the file free, and stored under the type name.
                 if (netType.Value != "")
                 {
-                    img = new Bitmap(netType.Value, false);
-                    IL_tvNet.Images.Add(netType.Key, img);
+                    if (!IL_tvNet.Images.ContainsKey(netType.Key))
+                    {
+                        using (Bitmap file = new Bitmap(netType.Value, false))
+                            img = new Bitmap(file);
+                        IL_tvNet.Images.Add(netType.Key, img);
+                    }
                     node = root.Nodes.Add(netType.Key, netType.Key, netType.Key, netType.Key);
                 }
                 else

@@ -36,6 +36,8 @@ namespace Quatania.PaletteNets
 
         int startINtipo;
         int startOUTtipo;
+        CdJunction startIN = new CdJunction();
+        CdJunction startOUT = new CdJunction();
 
         public FormAddElements(TranslationManager _diz, CdNet _net, CdNetManager _netman, CdJunction _IN, CdJunction _OUT, CdLink _LINK, bool _isEdit = false)
         {
@@ -131,11 +133,11 @@ namespace Quatania.PaletteNets
                     }
                 }
             }
-            else if (sender == cb_blocco_IN)
+            else if (sender == cb_blocco_IN && netman.NetJunctions.ContainsKey(net.Tipo))
             {
-                // Takes the first definition whose block path ends with "<name>.dwg". When none
-                // matches, IN is left unchanged.
-                CdJunction junc_ref = netman.NetJunctions[net.Tipo].FirstOrDefault(t => t.Blocco.ToLower().EndsWith(cb_blocco_IN.Text + ".dwg"));
+                // Takes the first definition whose block path ends with "<name>.dwg", in any case.
+                // When none matches, IN is left unchanged.
+                CdJunction junc_ref = netman.NetJunctions[net.Tipo].FirstOrDefault(t => t.Blocco.ToLower().EndsWith(cb_blocco_IN.Text.ToLower() + ".dwg"));
 
                 if (junc_ref != null)
                 {
@@ -155,9 +157,9 @@ namespace Quatania.PaletteNets
                     IN_default = junc_ref;
                 }
             }
-            else if (sender == cb_blocco_OUT && cb_tipoOUT.Items.Count == 2)
+            else if (sender == cb_blocco_OUT && cb_tipoOUT.Items.Count == 2 && netman.NetJunctions.ContainsKey(net.Tipo))
             {
-                CdJunction junc_ref = netman.NetJunctions[net.Tipo].FirstOrDefault(t => t.Blocco.ToLower().EndsWith(cb_blocco_OUT.Text + ".dwg"));
+                CdJunction junc_ref = netman.NetJunctions[net.Tipo].FirstOrDefault(t => t.Blocco.ToLower().EndsWith(cb_blocco_OUT.Text.ToLower() + ".dwg"));
 
                 if (junc_ref != null)
                 {
@@ -181,6 +183,7 @@ namespace Quatania.PaletteNets
             p.X += (sender as Button).Width;
             f.Location = p;
             f.ShowDialog();
+            f.Dispose();
         }
 
         private void B_prop_IN_Click(object sender, EventArgs e)
@@ -195,6 +198,7 @@ namespace Quatania.PaletteNets
             {
                 IN_default = null;
             }
+            f.Dispose();
         }
 
         private void B_prop_OUT_Click(object sender, EventArgs e)
@@ -209,6 +213,7 @@ namespace Quatania.PaletteNets
             {
                 OUT_default = null;
             }
+            f.Dispose();
         }
 
         /// <summary>
@@ -262,7 +267,7 @@ namespace Quatania.PaletteNets
                 double val = 0;
                 // Rejects non-numeric and negative text. e.Cancel keeps focus in the box until the
                 // value is fixed.
-                if (!double.TryParse(tb.Text, out val) || (val < 0))
+                if (!double.TryParse(tb.Text, NumberStyles.Float | NumberStyles.AllowThousands, ci, out val) || (val < 0))
                 {
                     tt.Show(diz.TrMsg("Valore non valido!"), tb, 2000);
                     e.Cancel = true;
@@ -327,10 +332,12 @@ namespace Quatania.PaletteNets
             }
             else
             {
-                // The type combos write IN.Tipo and OUT.Tipo while the dialog is open, so a
-                // cancelled dialog must put them back.
+                // The type and block combos write IN and OUT while the dialog is open, so a
+                // cancelled dialog must put their type and block properties back.
                 IN.Tipo = (CdJunction.JUNCTION_TYPE)startINtipo;
                 OUT.Tipo = (CdJunction.JUNCTION_TYPE)startOUTtipo;
+                IN.CopyProperties(startIN);
+                OUT.CopyProperties(startOUT);
             }
         }
 
@@ -487,12 +494,14 @@ namespace Quatania.PaletteNets
                 }
                 else
                 {
-                    // Only IN is set here. OUT keeps whatever the combo holds. The handler is off
-                    // meanwhile, so an edited node keeps its own properties instead of the
-                    // catalogue's (in add mode they are applied below all the same).
+                    // Each combo shows its node's own block. The IN handler is off meanwhile, so an
+                    // edited node keeps its own properties instead of the catalogue's (in add mode
+                    // they are applied below all the same); the OUT one does nothing before the
+                    // type items exist.
                     cb_blocco_IN.SelectedIndexChanged -= cb_tipo_SelectedIndexChanged;
                     cb_blocco_IN.Text = IN.Blocco;
                     cb_blocco_IN.SelectedIndexChanged += cb_tipo_SelectedIndexChanged;
+                    cb_blocco_OUT.Text = OUT.Blocco;
                 }
             }
 
@@ -572,45 +581,47 @@ namespace Quatania.PaletteNets
             }
 
             string bloccoIN = cb_blocco_IN.Text;
-            if (!isEdit)
+            if (!isEdit && netman.NetJunctions.ContainsKey(net.Tipo))
             {
                 // Block defaults looked up at open in add mode, and again when a block is chosen.
                 // SetData copies them onto the node unless the property dialog cleared them.
                 IN_default = netman.NetJunctions[net.Tipo].FirstOrDefault(
-                    t => t.Blocco.ToLower().EndsWith(bloccoIN + ".dwg"));
+                    t => t.Blocco.ToLower().EndsWith(bloccoIN.ToLower() + ".dwg"));
             }
 
             string bloccoOUT = cb_blocco_OUT.Text;
-            if (!isEdit)
+            if (!isEdit && netman.NetJunctions.ContainsKey(net.Tipo))
             {
                 OUT_default = netman.NetJunctions[net.Tipo].FirstOrDefault(
-                    t => t.Blocco.ToLower().EndsWith(bloccoOUT + ".dwg"));
+                    t => t.Blocco.ToLower().EndsWith(bloccoOUT.ToLower() + ".dwg"));
             }
 
             // Captured only at the end of Init, after the block lookup and type selection may
-            // already have changed IN.Tipo and OUT.Tipo. Cancel restores this state, not the state
-            // passed to the constructor.
+            // already have changed IN and OUT. Cancel restores this state, not the state passed to
+            // the constructor.
             startINtipo = (int)IN.Tipo;
             startOUTtipo = (int)OUT.Tipo;
+            startIN.CopyProperties(IN);
+            startOUT.CopyProperties(OUT);
         }
 
         private void SetData()
         {
             IN.Nome = tb_nome_IN.Text;
             OUT.Nome = tb_nome_OUT.Text;
-            IN.H = Convert.ToDouble(tb_H_IN.Text);
-            OUT.H = Convert.ToDouble(tb_H_OUT.Text);
+            IN.H = Convert.ToDouble(tb_H_IN.Text, ci);
+            OUT.H = Convert.ToDouble(tb_H_OUT.Text, ci);
             if (netman.Settings.TipoQuota == 0)
             {
-                IN.Qt = Convert.ToDouble(tb_Q_IN.Text);
-                OUT.Qt = Convert.ToDouble(tb_Q_OUT.Text);
+                IN.Qt = Convert.ToDouble(tb_Q_IN.Text, ci);
+                OUT.Qt = Convert.ToDouble(tb_Q_OUT.Text, ci);
             }
             else
             {
                 // With the bottom elevation setting, the text box holds Qf and the top is rebuilt
                 // as Qf + H. For example, Qf 100.50 and H 2.00 give Qt 102.50.
-                IN.Qt = Convert.ToDouble(tb_Q_IN.Text) + IN.H;
-                OUT.Qt = Convert.ToDouble(tb_Q_OUT.Text) + OUT.H;
+                IN.Qt = Convert.ToDouble(tb_Q_IN.Text, ci) + IN.H;
+                OUT.Qt = Convert.ToDouble(tb_Q_OUT.Text, ci) + OUT.H;
             }
             IN.Blocco = cb_blocco_IN.Text;
             OUT.Blocco = cb_blocco_OUT.Text;
@@ -618,8 +629,8 @@ namespace Quatania.PaletteNets
             // Raccordo.
             IN.Tipo = (CdJunction.JUNCTION_TYPE)((cb_tipoIN.SelectedIndex == 0) ? 0 : 1);
             OUT.Tipo = (CdJunction.JUNCTION_TYPE)((cb_tipoOUT.SelectedIndex == 0) ? 0 : 1);
-            LINK.OffsetIN = Convert.ToDouble(tb_offset_IN.Text);
-            LINK.OffsetOUT = Convert.ToDouble(tb_offset_OUT.Text);
+            LINK.OffsetIN = Convert.ToDouble(tb_offset_IN.Text, ci);
+            LINK.OffsetOUT = Convert.ToDouble(tb_offset_OUT.Text, ci);
             LINK.TipoLinea = (string)cb_tipolinea.SelectedValue;
 
             // Runs after every field assignment above, so anything CopyProperties writes replaces

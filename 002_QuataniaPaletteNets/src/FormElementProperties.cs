@@ -120,6 +120,9 @@ namespace Quatania.PaletteNets
 
         private void Dgv_CellValueChanged(object sender, DataGridViewCellEventArgs e)
         {
+            // The values written here are not checked again: a reset to a stored size of 0 would
+            // otherwise call this handler without end.
+            dgv.CellValueChanged -= Dgv_CellValueChanged;
             // Column 1 holds the values. For manholes, row 0 is the shape and rows 3-6 are sizes.
             if (e.ColumnIndex == 1 && junc != null && junc.Tipo == CdJunction.JUNCTION_TYPE.MANHOLE)
             {
@@ -143,14 +146,14 @@ namespace Quatania.PaletteNets
                         dgv[0, 3].Value = diz.TrMsg("Diametro interno [m]");
                         dgv[0, 4].Value = diz.TrMsg("-");
                         dgv[1, 4].ReadOnly = true;
-                        dgv[1, 4].Value = Double.NaN.ToString();
+                        dgv[1, 4].Value = Double.NaN.ToString(ci);
                     }
                 }
                 else if (e.RowIndex > 2)
                 {
                     // A size row that does not parse or is not positive is reset to the value
                     // stored on junc, not to the previous cell text.
-                    if (!Double.TryParse((string)dgv[e.ColumnIndex, e.RowIndex].Value, out double v) || v <= 0)
+                    if (!Double.TryParse((string)dgv[e.ColumnIndex, e.RowIndex].Value, NumberStyles.Float | NumberStyles.AllowThousands, ci, out double v) || v <= 0)
                     {
                         if (e.RowIndex == 3)
                             dgv[e.ColumnIndex, e.RowIndex].Value = junc.DimX.ToString(decMask, ci).ToString();
@@ -180,6 +183,7 @@ namespace Quatania.PaletteNets
                 else if (e.RowIndex == 1)
                 {
                     var v = ((string)dgv[1, 1].Value).ToLower();
+                    double fsPrec = fs;
                     if (v == diz.TrMsg("calcestruzzo") || v == diz.TrMsg("cemento"))
                     {
                         // fs converts a stored link size to the number shown and back: shown =
@@ -193,22 +197,23 @@ namespace Quatania.PaletteNets
                         fs = 1000;
                         udm_link = "[mm]";
                     }
+                    AggiornaUdm(fsPrec);
                 }
                 else if (e.RowIndex == 3)
                 {
-                    if (!Double.TryParse((string)dgv[1, 3].Value, out double v) || v <= 0)
+                    if (!Double.TryParse((string)dgv[1, 3].Value, NumberStyles.Float | NumberStyles.AllowThousands, ci, out double v) || v <= 0)
                         dgv[1, 3].Value = (link.Diameter * fs).ToString(decMask, ci).ToString();
                 }
                 else if (e.RowIndex == 4)
                 {
                     // Height alone may be zero; diameter, thickness and parallel count must be
                     // strictly positive.
-                    if (!Double.TryParse((string)dgv[1, 4].Value, out double v) || v < 0)
+                    if (!Double.TryParse((string)dgv[1, 4].Value, NumberStyles.Float | NumberStyles.AllowThousands, ci, out double v) || v < 0)
                         dgv[1, 4].Value = (link.Altezza * fs).ToString(decMask, ci).ToString();
                 }
                 else if (e.RowIndex == 5)
                 {
-                    if (!Double.TryParse((string)dgv[1, 5].Value, out double v) || v <= 0)
+                    if (!Double.TryParse((string)dgv[1, 5].Value, NumberStyles.Float | NumberStyles.AllowThousands, ci, out double v) || v <= 0)
                         dgv[1, 5].Value = (link.Thickness * fs).ToString(decMask, ci).ToString();
                 }
                 else if (e.RowIndex == 6)
@@ -217,6 +222,7 @@ namespace Quatania.PaletteNets
                         dgv[1, 6].Value = link.NumParallelPipes.ToString();
                 }
             }
+            dgv.CellValueChanged += Dgv_CellValueChanged;
         }
 
         private void Dgv_KeyDown(object sender, KeyEventArgs e)
@@ -249,10 +255,10 @@ namespace Quatania.PaletteNets
                             : CdJunction.JUNCTION_SHAPE.CIRCLE;
                         junc.Material = (string)dgv[1, 1].Value;
                         junc.Descrizione = (string)dgv[1, 2].Value;
-                        junc.DimX = Convert.ToDouble(dgv[1, 3].Value);
-                        junc.DimY = Convert.ToDouble(dgv[1, 4].Value);
-                        junc.WallThick = Convert.ToDouble(dgv[1, 5].Value);
-                        junc.BaseThick = Convert.ToDouble(dgv[1, 6].Value);
+                        junc.DimX = Convert.ToDouble(dgv[1, 3].Value, ci);
+                        junc.DimY = Convert.ToDouble(dgv[1, 4].Value, ci);
+                        junc.WallThick = Convert.ToDouble(dgv[1, 5].Value, ci);
+                        junc.BaseThick = Convert.ToDouble(dgv[1, 6].Value, ci);
                     }
                     else
                     {
@@ -279,9 +285,9 @@ namespace Quatania.PaletteNets
                         : CdLink.LINK_TYPE.INFRASTRUCTURE;
 
                     link.Material = (string)dgv[1, 1].Value;
-                    link.Diameter = Convert.ToDouble(dgv[1, 3].Value) / fs;
-                    link.Altezza = Convert.ToDouble(dgv[1, 4].Value) / fs;
-                    link.Thickness = Convert.ToDouble(dgv[1, 5].Value) / fs;
+                    link.Diameter = Convert.ToDouble(dgv[1, 3].Value, ci) / fs;
+                    link.Altezza = Convert.ToDouble(dgv[1, 4].Value, ci) / fs;
+                    link.Thickness = Convert.ToDouble(dgv[1, 5].Value, ci) / fs;
                     link.NumParallelPipes = Convert.ToInt32(dgv[1, 6].Value);
                     // Row 7 is saved to Equipment whichever label it shows.
                     link.Equipment = (string)dgv[1,7].Value;
@@ -320,6 +326,7 @@ namespace Quatania.PaletteNets
                         // aggiorna dato su dgv
                         dgv[1, 0].Value = Path.GetFileNameWithoutExtension(junc.FittingType);
                     }
+                    frm.Dispose();
                 }
             }
             else if (e.RowIndex == 2 && e.ColumnIndex == 1 && link != null)
@@ -340,10 +347,11 @@ namespace Quatania.PaletteNets
                     else
                     {
                         dgv[e.ColumnIndex, e.RowIndex].Value = form.Section.Nome + " - " + form.SectionElement.Nome;
+                        // The material first, so its unit change does not rescale the section's sizes.
+                        dgv[1, 1].Value = form.Section.Materiale;
                         dgv[1, 3].Value = form.SectionElement.D_B.ToString("N1", ci);
                         dgv[1, 4].Value = form.SectionElement.H.ToString("N1", ci);
                         dgv[1, 5].Value = form.SectionElement.Th.ToString("N1", ci);
-                        dgv[1, 1].Value = form.Section.Materiale;
                         // Any unit other than "[mm]" is treated as centimetres. For example, a
                         // section in "[cm]" with D_B 30 is later stored as 30 / 100 = 0.3.
                         if (form.Section.Udm == "[mm]")
@@ -351,9 +359,26 @@ namespace Quatania.PaletteNets
                         else
                             fs = 100;
                         udm_link = form.Section.Udm;
+                        AggiornaUdm(fs);
                         dgv.Update();
                     }
                 }
+                form.Dispose();
+            }
+        }
+
+        /// <summary>
+        /// After a change of unit (fs from fsPrec) the sizes shown in rows 3-5 are converted to the
+        /// new unit, so they keep their stored value, and the labels show the new unit.
+        /// </summary>
+        void AggiornaUdm(double fsPrec)
+        {
+            string[] campi = { "Diametro/Base ", "Altezza ", "Spessore " };
+            for (int r = 3; r <= 5; r++)
+            {
+                dgv[0, r].Value = diz.TrMsg(campi[r - 3]) + udm_link;
+                if (fs != fsPrec && Double.TryParse((string)dgv[1, r].Value, NumberStyles.Float | NumberStyles.AllowThousands, ci, out double v))
+                    dgv[1, r].Value = (v / fsPrec * fs).ToString("N1", ci);
             }
         }
 
@@ -532,7 +557,7 @@ namespace Quatania.PaletteNets
                 // A circle has no Y size. The row shows NaN text and is read-only, so DimY is
                 // saved as NaN on OK.
                 dgv[0, row].Value = diz.TrMsg("-");
-                dgv[1, row].Value = Double.NaN.ToString();
+                dgv[1, row].Value = Double.NaN.ToString(ci);
                 dgv[1, row].ReadOnly = true;
                 row++;
             }
@@ -632,8 +657,7 @@ namespace Quatania.PaletteNets
 
             row++;
             dgv[0, row] = new DataGridViewTextBoxCell();
-            // The unit is baked into the label text when the grid is built and is not refreshed
-            // when fs changes later.
+            // The unit is in the label text; AggiornaUdm refreshes it when fs changes later.
             dgv[0, row].Value = diz.TrMsg("Diametro/Base ") + udm_link;
             dgv[0, row].ReadOnly = true;
             dgv[0, row].Style = s_campo;

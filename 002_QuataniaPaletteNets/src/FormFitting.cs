@@ -93,6 +93,7 @@ namespace Quatania.PaletteNets
             {
                 if(fitting.PathImage!="")
                 { 
+                    this.pbox.Image?.Dispose();
                     this.pbox.Image = Image.FromFile(fitting.PathImage);
                 }
                 else

@@ -18,6 +18,7 @@ namespace Quatania.PaletteNets
         private CdNetManager netman;
         private double minJuncH;
         private string selectedFitting = "";
+        private ToolTip tt = new ToolTip();
         
         public FormMultiEditJunc(TranslationManager _diz, List<CdJunction> _nodi, CdNet _net, CdNetManager _netman)
         {
@@ -71,6 +72,7 @@ namespace Quatania.PaletteNets
             {
                 selectedFitting = _form.SelectedPath;
             }
+            _form.Dispose();
         }
 
         private void Cb_tipo_SelectedIndexChanged(object sender, EventArgs e)
@@ -154,7 +156,6 @@ namespace Quatania.PaletteNets
         private void Tb_Validating(object sender, CancelEventArgs e)
         {
             double d_val = 0;
-            ToolTip tt = new ToolTip();
             tt.AutoPopDelay = 3000;
             tt.InitialDelay = 500;
             tt.IsBalloon = false;
@@ -301,7 +302,7 @@ namespace Quatania.PaletteNets
             cb_tipo.Items.Add(diz.TrMsg("Raccordo"));
             cb_tipo.SelectedIndex = 0;
             l_fittingType.Enabled = b_fittingType.Enabled = false;
-            List<string> bg = netman.NetJunctions[net.Tipo].Select(t => t.Blocco).ToList();
+            List<string> bg = netman.NetJunctions.ContainsKey(net.Tipo) ? netman.NetJunctions[net.Tipo].Select(t => t.Blocco).ToList() : new List<string>();
             // The leading empty item means "no change" in each combo.
             cb_blocco.Items.Add("");
             bg.ForEach(t => cb_blocco.Items.Add(System.IO.Path.GetFileNameWithoutExtension(t)));

@@ -17,6 +17,7 @@ namespace Quatania.PaletteNets
         private List<CdLink> rami;
         private CdNet net;
         private CdNetManager netman;
+        private ToolTip toolTip = new ToolTip();
 
         /// <summary>
         /// The Validating handlers set e.Cancel on bad input, which keeps focus in that box. An
@@ -88,7 +89,6 @@ namespace Quatania.PaletteNets
         private void Tb_Validating(object sender, System.ComponentModel.CancelEventArgs e)
         {
             double num = 0;
-            ToolTip toolTip = new ToolTip();
             toolTip.AutoPopDelay = 3000;
             toolTip.InitialDelay = 500;
             toolTip.IsBalloon = false;
@@ -296,8 +296,9 @@ namespace Quatania.PaletteNets
                     num++;
                 }
 
-                // The text is stored as Equipment whichever label the box showed.
-                if(tb_desc.Text != "")
+                // The text is stored as Equipment whichever label the box showed, unless the blank
+                // type disabled the box.
+                if(tb_desc.Enabled && tb_desc.Text != "")
                 {
                     rami.ForEach(t => t.Equipment = tb_desc.Text);
                     num++;

@@ -78,6 +78,7 @@ namespace Quatania.PaletteNets
                     }
 
                 }
+                sr.Close();
             }
         }
         public string TrMsg(string val)
