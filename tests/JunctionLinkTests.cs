@@ -2,6 +2,7 @@ using System;
 using System.Globalization;
 using System.IO;
 using System.Linq;
+using System.Threading;
 using System.Xml.Linq;
 using Quatania.GenericDatoMgd;
 using Quatania.PaletteNets;
@@ -54,6 +55,15 @@ namespace Quatania.Tests
             return ObjectSerializer.FromXmlString<T>(entity.Element("xdata").Elements("s").Last().Value);
         }
 
+        /// <summary>Le righe date con la cultura italiana (virgola decimale) sul thread del host.</summary>
+        private string PaletteItaliano(params string[] lines)
+        {
+            CultureInfo culture = Thread.CurrentThread.CurrentCulture;
+            Thread.CurrentThread.CurrentCulture = new CultureInfo("it-IT");
+            try { return Palette(lines); }
+            finally { Thread.CurrentThread.CurrentCulture = culture; }
+        }
+
         private static string Points(XElement entity)
         {
             return string.Join(" ", entity.Elements("v").Select(v => string.Format(CultureInfo.InvariantCulture, "{0:0.##},{1:0.##},{2:0.##}",
@@ -78,6 +88,33 @@ namespace Quatania.Tests
                 "NODE tvNet Est", "CLICK b_addJunc", "90,20", "cb_blocco_IN=raccordo", "tb_nome_IN=A2", "b_ok");
             Assert.Equal(new object[] { "pozzetto 100x100", 1.0, CdJunction.JUNCTION_TYPE.FITTING }, new object[] { (string)Entity("F4").Attribute("name"),
                 Data<CdJunction>(Entity("F4")).DimX, Data<CdJunction>(Entity("A2")).Tipo });
+
+            // i numeri mostrati in en-US si leggono così anche con la virgola decimale
+            PaletteItaliano("NODE tvNet Nord", "CLICK b_addJunc", "100,20", "tb_nome_IN=F5", "tb_Q_IN=100.25", "tb_H_IN=1.75", "b_ok");
+            Assert.Equal("100,20,100.25", Points(Entity("F5")));
+            Assert.Equal(1.75, Data<CdJunction>(Entity("F5")).H);
+
+            // un catalogo con maiuscole nel nome del blocco, e un tipo senza catalogo dei nodi
+            string main = new CdNetManager().GetMainFolder();
+            try
+            {
+                Directory.CreateDirectory(main + "Prova");
+                Directory.CreateDirectory(main + "Vuota");
+                ObjectSerializer.WriteXML(new System.Collections.Generic.List<CdJunction> { new CdJunction { Blocco = "Blocchi/Pozzetto Grande.dwg", DimX = 1.2 } }, main + "Prova/Nodi.xml");
+                ObjectSerializer.WriteXML(new NetSettings { DefaultBlocco = "Pozzetto Grande" }, main + "Prova/Prova.xml");
+                HostSession.End();
+                XElement d = XElement.Load(dwg);
+                d.Add(HostSession.NetLayer("P", "Prova"), HostSession.NetLayer("V", "Vuota"));
+                d.Save(dwg);
+                output = Palette("NODE tvNet P", "CLICK b_addJunc", "0,50", "tb_nome_IN=P1", "b_ok", "NODE tvNet V", "CLICK b_addJunc", "0,60", "b_ok", "OK");
+                Assert.Equal(1.2, Data<CdJunction>(Entity("P1")).DimX);
+                Assert.Contains("Problemi durante il disegno degli elementi!", output);
+            }
+            finally
+            {
+                Directory.Delete(main + "Prova", true);
+                Directory.Delete(main + "Vuota", true);
+            }
         }
 
         [Fact]
@@ -123,6 +160,13 @@ namespace Quatania.Tests
             foreach (string row in new[] { "Quota fondo [m] = 100.00", "Nome blocco = pozzetto 100x100", "Materiale = Gres", "Diametro [m] = 1.20" })
                 Assert.Contains("lv_data: " + row + "\n", output.Substring(output.LastIndexOf("Comando: SHOW")));
 
+            // un altro blocco scelto e poi annullato lascia il nodo com'era
+            output = Palette("NODE tvNet Nord", "CLICK b_edit", "101", "cb_blocco_IN=pozzetto 100x100", "", "NODE tvJunkLink F2");
+            Assert.Contains("lv_data: Nome blocco = pozzetto 80x80\n", output);
+            Assert.Contains("lv_data: Dimensione X [m] = 0.00\n", output);
+            PaletteItaliano("NODE tvNet Nord", "CLICK b_edit", "101", "b_prop_IN", "dgv[1,3]=1.25", "dgv[0,7]", "b_ok");
+            Assert.Equal(new[] { 1.25, 99.5 }, new[] { Data<CdJunction>(Entity("F2")).DimX, Data<CdJunction>(Entity("F2")).Qt });
+
             output = Palette("NODE tvNet Est", "CLICK b_edit", "103", "cb_blocco_IN=raccordo", "b_prop_IN", "dgv[1,0]", "tv=Curve", "lbox=Curva 90", "b_ok",
                 "dgv[0,3]", "b_ok", "NODE tvJunkLink A1");
             Assert.Equal("raccordo", (string)Entity("A1").Attribute("name"));
@@ -139,6 +183,13 @@ namespace Quatania.Tests
             Assert.Equal(new[] { 1.5, 1.0, 0.18 }, new[] { c1.Diameter, c1.Altezza, c1.Thickness });
             foreach (string row in new[] { "Materiale = Calcestruzzo", "Sezione utente = Scatolari in calcestruzzo - 150x100", "Base [cm] = 150.0", "Altezza [cm] = 100.0" })
                 Assert.Contains("lv_data: " + row + "\n", output);
+            Assert.Contains("3: Diametro/Base [cm] = 150.0 | 4: Altezza [cm] = 100.0", output);
+
+            // la griglia si apre in mm (1,500.0): passando al calcestruzzo le misure si leggono in cm
+            output = PaletteItaliano("NODE tvNet Nord", "CLICK b_edit", "102", "b_prop_LINK", "dgv[1,1]=PVC", "dgv[1,3]=250", "dgv[1,1]=Calcestruzzo", "dgv[0,8]", "b_ok");
+            Assert.Contains("3: Diametro/Base [cm] = 25.0 | 4: Altezza [cm] = 100.0 | 5: Spessore [cm] = 18.0", output);
+            c1 = Data<CdLink>(Entity("C1"));
+            Assert.Equal(new[] { 0.25, 1.0, 0.18 }, new[] { c1.Diameter, c1.Altezza, c1.Thickness });
         }
 
         [Fact]
