@@ -177,12 +177,14 @@ namespace Quatania.Tests
         [Fact]
         public void EditsALinksUserSectionAndMaterialShowingSizesInTheSectionsUnit()
         {
-            string output = Palette("NODE tvNet Nord", "CLICK b_edit", "102", "b_prop_LINK", "dgv[1,2]", "tv_sec=Scatolari in calcestruzzo/150x100", "b_ok",
+            // uno spessore non valido torna a quello del ramo, 0
+            string output = Palette("NODE tvNet Nord", "CLICK b_edit", "102", "b_prop_LINK", "dgv[1,5]=x", "dgv[1,2]", "tv_sec=Scatolari in calcestruzzo/150x100", "b_ok",
                 "dgv[0,8]", "b_ok", "NODE tvJunkLink C1");
             CdLink c1 = Data<CdLink>(Entity("C1"));
             Assert.Equal(new[] { 1.5, 1.0, 0.18 }, new[] { c1.Diameter, c1.Altezza, c1.Thickness });
             foreach (string row in new[] { "Materiale = Calcestruzzo", "Sezione utente = Scatolari in calcestruzzo - 150x100", "Base [cm] = 150.0", "Altezza [cm] = 100.0" })
                 Assert.Contains("lv_data: " + row + "\n", output);
+            Assert.Contains("5: Spessore [mm] = 0.0 |", output);
             Assert.Contains("3: Diametro/Base [cm] = 150.0 | 4: Altezza [cm] = 100.0", output);
 
             // la griglia si apre in mm (1,500.0): passando al calcestruzzo le misure si leggono in cm
