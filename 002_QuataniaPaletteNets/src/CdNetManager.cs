@@ -68,6 +68,17 @@ namespace Quatania.PaletteNets
             return Path.Combine(Path.GetDirectoryName(typeof(CdNetManager).Assembly.Location), "Reti") + Path.DirectorySeparatorChar;
         }
 
+        /// <summary>
+        /// Il nodo del catalogo del tipo di rete il cui blocco è il file "&lt;blocco&gt;.dwg", in
+        /// maiuscole o minuscole (il primo che corrisponde); null se non c'è o il tipo non ha catalogo.
+        /// </summary>
+        public CdJunction GetCatalogueJunction(string netType, string blocco)
+        {
+            if (!NetJunctions.ContainsKey(netType))
+                return null;
+            return NetJunctions[netType].FirstOrDefault(t => t.Blocco.ToLower().EndsWith(blocco.ToLower() + ".dwg"));
+        }
+
         public string GetNetworkSettingPath(string netType)
         {
             return Path.Combine(GetMainFolder(), netType, netType + ".xml");

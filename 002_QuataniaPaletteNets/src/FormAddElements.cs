@@ -133,11 +133,11 @@ namespace Quatania.PaletteNets
                     }
                 }
             }
-            else if (sender == cb_blocco_IN && netman.NetJunctions.ContainsKey(net.Tipo))
+            else if (sender == cb_blocco_IN)
             {
                 // Takes the first definition whose block path ends with "<name>.dwg", in any case.
                 // When none matches, IN is left unchanged.
-                CdJunction junc_ref = netman.NetJunctions[net.Tipo].FirstOrDefault(t => t.Blocco.ToLower().EndsWith(cb_blocco_IN.Text.ToLower() + ".dwg"));
+                CdJunction junc_ref = netman.GetCatalogueJunction(net.Tipo, cb_blocco_IN.Text);
 
                 if (junc_ref != null)
                 {
@@ -157,9 +157,9 @@ namespace Quatania.PaletteNets
                     IN_default = junc_ref;
                 }
             }
-            else if (sender == cb_blocco_OUT && cb_tipoOUT.Items.Count == 2 && netman.NetJunctions.ContainsKey(net.Tipo))
+            else if (sender == cb_blocco_OUT && cb_tipoOUT.Items.Count == 2)
             {
-                CdJunction junc_ref = netman.NetJunctions[net.Tipo].FirstOrDefault(t => t.Blocco.ToLower().EndsWith(cb_blocco_OUT.Text.ToLower() + ".dwg"));
+                CdJunction junc_ref = netman.GetCatalogueJunction(net.Tipo, cb_blocco_OUT.Text);
 
                 if (junc_ref != null)
                 {
@@ -581,19 +581,17 @@ namespace Quatania.PaletteNets
             }
 
             string bloccoIN = cb_blocco_IN.Text;
-            if (!isEdit && netman.NetJunctions.ContainsKey(net.Tipo))
+            if (!isEdit)
             {
                 // Block defaults looked up at open in add mode, and again when a block is chosen.
                 // SetData copies them onto the node unless the property dialog cleared them.
-                IN_default = netman.NetJunctions[net.Tipo].FirstOrDefault(
-                    t => t.Blocco.ToLower().EndsWith(bloccoIN.ToLower() + ".dwg"));
+                IN_default = netman.GetCatalogueJunction(net.Tipo, bloccoIN);
             }
 
             string bloccoOUT = cb_blocco_OUT.Text;
-            if (!isEdit && netman.NetJunctions.ContainsKey(net.Tipo))
+            if (!isEdit)
             {
-                OUT_default = netman.NetJunctions[net.Tipo].FirstOrDefault(
-                    t => t.Blocco.ToLower().EndsWith(bloccoOUT.ToLower() + ".dwg"));
+                OUT_default = netman.GetCatalogueJunction(net.Tipo, bloccoOUT);
             }
 
             // Captured only at the end of Init, after the block lookup and type selection may

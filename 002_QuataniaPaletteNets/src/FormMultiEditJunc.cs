@@ -130,7 +130,7 @@ namespace Quatania.PaletteNets
                 // The catalogue holds block paths while the combo shows bare names. The match is
                 // case-insensitive on the name plus ".dwg", and the first match wins. With no
                 // match, the shape stays as it is.
-                CdJunction nodo = netman.NetJunctions[net.Tipo].FirstOrDefault(t => t.Blocco.ToLower().EndsWith(cb_blocco.Text.ToLower() + ".dwg"));
+                CdJunction nodo = netman.GetCatalogueJunction(net.Tipo, cb_blocco.Text);
                 if(nodo != null)
                 {
                     if(nodo.Shape == CdJunction.JUNCTION_SHAPE.RECTANGOLARE)
