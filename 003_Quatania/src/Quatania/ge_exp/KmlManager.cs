@@ -238,7 +238,7 @@ namespace Quatania.ge_exp
             }
             s.Id = "S_Text_" + (++indexText).ToString();
             doc.AddStyle(s);
-            Placemark pm = new Placemark(); ;
+            Placemark pm = new Placemark();
             if(!isMtext)
             {
                 pm.Name = text;
@@ -308,7 +308,6 @@ namespace Quatania.ge_exp
                 {
                     string handle = "";
                     id.GetAsciiHandle(ref handle);
-                    int num = hatches.Length;
                     for(int i=0; i<hatches.Length;i++)
                     {
                         string h = hatches[i].desc;

@@ -197,8 +197,6 @@ namespace Quatania.ge_exp
                 if (_rm == null)
                     MessageBox.Show("Main.dll: not found text language resources!!!");
 
-                String lang_str = _rm.GetString("ptNum");
-
                 // Each 3D face is delivered as four vertices, so dividing the vertex count by 4
                 // gives the number of faces. For example, 12 face vertices means 3 faces.
                 ed.WriteMessage(_rm.GetString("ptNum") + m_acadEnt.nPuntiPunti.ToString()
@@ -428,7 +426,7 @@ namespace Quatania.ge_exp
         {
             String block1 = (Math.Sign(number) * Math.Floor(Math.Abs(number))).ToString();
             String block2 = (number - Math.Sign(number) * Math.Floor(Math.Abs(number))).ToString("0.###############");
-            if (Math.Sign(number) == Math.Sign(-1))
+            if (Math.Sign(number) == -1)
             {
                 if (block2.Length > 3)
                     return block1 + "." + block2.Substring(3);
@@ -503,7 +501,7 @@ namespace Quatania.ge_exp
             StringBuilder cartsystcod = new StringBuilder("", 10);
 
             // Gives the code a non-null default in case the dialog is cancelled.
-            _originCartSystCode = codice.ToString() ?? "";
+            _originCartSystCode = codice.ToString();
 
             SelSystem myDlg = new SelSystem(codice, descrizione, cartsystcod, _rm, _altitudeModeVal);
             if (myDlg.ShowDialog() == DialogResult.OK)
@@ -683,7 +681,6 @@ namespace Quatania.ge_exp
         public baseEntity[] getArrayOfPoint(ref int ret)
         {
 
-            AcadEntType acadEntTypeLocal = AcadEntType.acadEntPunto;
             ret = 1;
 
             // gestione Punti
@@ -712,7 +709,6 @@ namespace Quatania.ge_exp
 
         public baseEntity[] getArrayOfLine(ref int ret)
         {
-            AcadEntType acadEntTypeLocal = AcadEntType.acadEntLinee;
             ret = 1;
 
             // Lines arrive as consecutive pairs of vertices (start, end). A trailing odd vertex is
@@ -754,7 +750,6 @@ namespace Quatania.ge_exp
         /// </summary>
         public baseEntity[] getArrayOfPoly2d(ref int ret)
         {
-            AcadEntType acadEntTypeLocal = AcadEntType.acadEntP2d;
             ret = 1;
             int i2 = 0;
             int num;
@@ -838,7 +833,6 @@ namespace Quatania.ge_exp
         /// </summary>
         public baseEntity[] getArrayOfPolyLw(ref int ret)
         {
-            AcadEntType acadEntTypeLocal = AcadEntType.acadEntPLw;
             ret = 1;
             int i2 = 0;
             int num;
@@ -905,7 +899,6 @@ namespace Quatania.ge_exp
         /// </summary>
         public baseEntity[] getArrayOfPoly3d(ref int ret)
         {
-            AcadEntType acadEntTypeLocal = AcadEntType.acadEntP3d;
             ret = 1;
             int i2 = 0;
             int num;
@@ -973,7 +966,6 @@ namespace Quatania.ge_exp
         /// </summary>
         public baseEntity[] getArrayOfHatch(ref int ret)
         {
-            AcadEntType acadEntTypeLocal = AcadEntType.acadEntHatch;
             ret = 1;
 
             int num = numEntity(acadEntHatch);
@@ -989,7 +981,6 @@ namespace Quatania.ge_exp
         /// </summary>
         public baseEntity[] getArrayOf3dFace(ref int ret)
         {
-            AcadEntType acadEntTypeLocal = AcadEntType.acadEnt3dFace;
             ret = 1;
             int i2 = 0;
             int num;
@@ -1117,7 +1108,6 @@ namespace Quatania.ge_exp
 
         public baseEntity[] getArrayOfText(ref int ret)
         {
-            AcadEntType acadEntTypeLocal = AcadEntType.acadEntText;
             ret = 1;
 
             if (m_acadEnt.nPuntiText > 0)
@@ -1152,7 +1142,6 @@ namespace Quatania.ge_exp
 
         public baseEntity[] getArrayOfMText(ref int ret)
         {
-            AcadEntType acadEntTypeLocal = AcadEntType.acadEntMText;
             ret = 1;
 
             if (m_acadEnt.nPuntiMText > 0)
@@ -1189,7 +1178,6 @@ namespace Quatania.ge_exp
         }
         public baseEntity[] getArrayOfBlockRef(ref int ret)
         {
-            AcadEntType acadEntTypeLocal = AcadEntType.acadEntBlockRef;
             ret = 1;
 
             if (m_acadEnt.nPuntiBlockRef > 0)
@@ -1290,10 +1278,10 @@ namespace Quatania.ge_exp
         public byte[] makeArrayOfColor(int trasparency, int blu, int green, int red)
         {
             byte[] color = new byte[4];
-            color[0] = byte.Parse(trasparency.ToString() ?? "");
-            color[1] = byte.Parse(blu.ToString() ?? "");
-            color[2] = byte.Parse(green.ToString() ?? "");
-            color[3] = byte.Parse(red.ToString() ?? "");
+            color[0] = byte.Parse(trasparency.ToString());
+            color[1] = byte.Parse(blu.ToString());
+            color[2] = byte.Parse(green.ToString());
+            color[3] = byte.Parse(red.ToString());
             return color;
         }
     }
