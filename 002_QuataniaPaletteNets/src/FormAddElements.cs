@@ -177,9 +177,8 @@ namespace Quatania.PaletteNets
         private void B_prop_LINK_Click(object sender, EventArgs e)
         {
             FormElementProperties f = new FormElementProperties(diz, null, LINK, netman, net.Tipo, false);
-            Point p = this.Location;
             // Opens the property dialog beside the pressed button.
-            p = this.PointToScreen((sender as Button).Location);
+            Point p = this.PointToScreen((sender as Button).Location);
             p.X += (sender as Button).Width;
             f.Location = p;
             f.ShowDialog();
@@ -189,12 +188,10 @@ namespace Quatania.PaletteNets
         private void B_prop_IN_Click(object sender, EventArgs e)
         {
             FormElementProperties f = new FormElementProperties(diz, IN, null, netman, net.Tipo, false);
-            Point p = this.Location;
-            p = this.PointToScreen((sender as Button).Location);
+            Point p = this.PointToScreen((sender as Button).Location);
             p.X += (sender as Button).Width;
             f.Location = p;
-            DialogResult risp;
-            if ((risp = f.ShowDialog()) == DialogResult.OK)
+            if (f.ShowDialog() == DialogResult.OK)
             {
                 IN_default = null;
             }
@@ -204,12 +201,10 @@ namespace Quatania.PaletteNets
         private void B_prop_OUT_Click(object sender, EventArgs e)
         {
             FormElementProperties f = new FormElementProperties(diz, OUT, null, netman, net.Tipo, false);
-            Point p = this.Location;
-            p = this.PointToScreen((sender as Button).Location);
+            Point p = this.PointToScreen((sender as Button).Location);
             p.X += (sender as Button).Width;
             f.Location = p;
-            DialogResult risp;
-            if ((risp = f.ShowDialog()) == DialogResult.OK)
+            if (f.ShowDialog() == DialogResult.OK)
             {
                 OUT_default = null;
             }
@@ -567,7 +562,6 @@ namespace Quatania.PaletteNets
             }
 
             int count = net.Nodi.Count;
-            int count_ramo = net.Rami.Count;
 
             // New names continue from the node count. With prefix "N" and 12 nodes, IN becomes
             // "N13" and OUT "N14".
@@ -623,10 +617,9 @@ namespace Quatania.PaletteNets
             }
             IN.Blocco = cb_blocco_IN.Text;
             OUT.Blocco = cb_blocco_OUT.Text;
-            // Assumes MANHOLE and FITTING are 0 and 1, matching the combo item order Pozzetto,
-            // Raccordo.
-            IN.Tipo = (CdJunction.JUNCTION_TYPE)((cb_tipoIN.SelectedIndex == 0) ? 0 : 1);
-            OUT.Tipo = (CdJunction.JUNCTION_TYPE)((cb_tipoOUT.SelectedIndex == 0) ? 0 : 1);
+            // The combo item order is Pozzetto, Raccordo.
+            IN.Tipo = (cb_tipoIN.SelectedIndex == 0) ? CdJunction.JUNCTION_TYPE.MANHOLE : CdJunction.JUNCTION_TYPE.FITTING;
+            OUT.Tipo = (cb_tipoOUT.SelectedIndex == 0) ? CdJunction.JUNCTION_TYPE.MANHOLE : CdJunction.JUNCTION_TYPE.FITTING;
             LINK.OffsetIN = Convert.ToDouble(tb_offset_IN.Text, ci);
             LINK.OffsetOUT = Convert.ToDouble(tb_offset_OUT.Text, ci);
             LINK.TipoLinea = (string)cb_tipolinea.SelectedValue;

@@ -156,13 +156,13 @@ namespace Quatania.PaletteNets
                     if (!Double.TryParse((string)dgv[e.ColumnIndex, e.RowIndex].Value, NumberStyles.Float | NumberStyles.AllowThousands, ci, out double v) || v <= 0)
                     {
                         if (e.RowIndex == 3)
-                            dgv[e.ColumnIndex, e.RowIndex].Value = junc.DimX.ToString(decMask, ci).ToString();
+                            dgv[e.ColumnIndex, e.RowIndex].Value = junc.DimX.ToString(decMask, ci);
                         else if (e.RowIndex == 4)
-                            dgv[e.ColumnIndex, e.RowIndex].Value = junc.DimY.ToString(decMask, ci).ToString();
+                            dgv[e.ColumnIndex, e.RowIndex].Value = junc.DimY.ToString(decMask, ci);
                         else if (e.RowIndex == 5)
-                            dgv[e.ColumnIndex, e.RowIndex].Value = junc.WallThick.ToString(decMask, ci).ToString();
+                            dgv[e.ColumnIndex, e.RowIndex].Value = junc.WallThick.ToString(decMask, ci);
                         else
-                            dgv[e.ColumnIndex, e.RowIndex].Value = junc.BaseThick.ToString(decMask, ci).ToString();
+                            dgv[e.ColumnIndex, e.RowIndex].Value = junc.BaseThick.ToString(decMask, ci);
                     }
                 }
             }
@@ -202,19 +202,19 @@ namespace Quatania.PaletteNets
                 else if (e.RowIndex == 3)
                 {
                     if (!Double.TryParse((string)dgv[1, 3].Value, NumberStyles.Float | NumberStyles.AllowThousands, ci, out double v) || v <= 0)
-                        dgv[1, 3].Value = (link.Diameter * fs).ToString(decMask, ci).ToString();
+                        dgv[1, 3].Value = (link.Diameter * fs).ToString(decMask, ci);
                 }
                 else if (e.RowIndex == 4)
                 {
                     // Height alone may be zero; diameter, thickness and parallel count must be
                     // strictly positive.
                     if (!Double.TryParse((string)dgv[1, 4].Value, NumberStyles.Float | NumberStyles.AllowThousands, ci, out double v) || v < 0)
-                        dgv[1, 4].Value = (link.Altezza * fs).ToString(decMask, ci).ToString();
+                        dgv[1, 4].Value = (link.Altezza * fs).ToString(decMask, ci);
                 }
                 else if (e.RowIndex == 5)
                 {
                     if (!Double.TryParse((string)dgv[1, 5].Value, NumberStyles.Float | NumberStyles.AllowThousands, ci, out double v) || v <= 0)
-                        dgv[1, 5].Value = (link.Thickness * fs).ToString(decMask, ci).ToString();
+                        dgv[1, 5].Value = (link.Thickness * fs).ToString(decMask, ci);
                 }
                 else if (e.RowIndex == 6)
                 {
@@ -312,11 +312,10 @@ namespace Quatania.PaletteNets
                     }
                     
                     var frm = new FormFitting(diz, nman.NetFittings[tiporete], isForFittingCall, junc.FittingType);
-                    var loc = new Point();
                     // GetCellDisplayRectangle is in grid client coordinates but is converted by
                     // the form. This works because the grid is docked to fill at (0,0), so both
                     // client areas coincide. The pop-up opens over the clicked cell.
-                    loc = PointToScreen(dgv.GetCellDisplayRectangle(e.ColumnIndex, e.RowIndex, false).Location);
+                    var loc = PointToScreen(dgv.GetCellDisplayRectangle(e.ColumnIndex, e.RowIndex, false).Location);
                     frm.Location = loc;
                     if (frm.ShowDialog() == DialogResult.OK)
                     {
@@ -332,8 +331,7 @@ namespace Quatania.PaletteNets
             else if (e.RowIndex == 2 && e.ColumnIndex == 1 && link != null)
             {
                 var form = new FormLinkSections(diz, nman, link.SezioneUtente);
-                var loc = new Point();
-                loc = PointToScreen(dgv.GetCellDisplayRectangle(e.ColumnIndex, e.RowIndex, false).Location);
+                var loc = PointToScreen(dgv.GetCellDisplayRectangle(e.ColumnIndex, e.RowIndex, false).Location);
                 form.Location = loc;
                 if(form.ShowDialog() == DialogResult.OK)
                 {
@@ -408,18 +406,18 @@ namespace Quatania.PaletteNets
             dgv[0, 0].ReadOnly = true;
             dgv[0, 0].Style = s_campo;
 
-            DataGridViewButtonCell t = new DataGridViewButtonCell();
+            DataGridViewButtonCell cellRaccordo = new DataGridViewButtonCell();
             if (junc.FittingType == "")
             {
-                t.Value = "...";
+                cellRaccordo.Value = "...";
             }
             else
             {
                 string name = Path.GetFileNameWithoutExtension(junc.FittingType);
-                t.Value = name;
+                cellRaccordo.Value = name;
             }
-            t.FlatStyle = FlatStyle.Flat;
-            dgv[1, 0] = t;
+            cellRaccordo.FlatStyle = FlatStyle.Flat;
+            dgv[1, 0] = cellRaccordo;
             dgv[1, 0].Style = s_button;
 
             dgv[0, 1] = new DataGridViewTextBoxCell();
@@ -427,27 +425,27 @@ namespace Quatania.PaletteNets
             dgv[0, 1].ReadOnly = true;
             dgv[0, 1].Style = s_campo;
 
-            DataGridViewComboBoxCell t2 = new DataGridViewComboBoxCell();
-            t2.FlatStyle = FlatStyle.Flat;
-            t2.Style = s_valore;
+            DataGridViewComboBoxCell cellMateriale = new DataGridViewComboBoxCell();
+            cellMateriale.FlatStyle = FlatStyle.Flat;
+            cellMateriale.Style = s_valore;
             // Only materials of the technology-network category are offered. With none, a
-            // placeholder entry is added so lst3[0] always exists.
-            var lst3 = cdmat.Materials.Where(mat=>mat.Category == cdmat.GetCDRetiTecnologicheCategory()).Select(u=>u.Name).ToList();
-            if(lst3.Count() == 0)
+            // placeholder entry is added so materiali[0] always exists.
+            var materiali = cdmat.Materials.Where(mat=>mat.Category == cdmat.GetCDRetiTecnologicheCategory()).Select(u=>u.Name).ToList();
+            if(materiali.Count() == 0)
             {
-                lst3.Add(diz.TrMsg("Nessun Materiale"));
+                materiali.Add(diz.TrMsg("Nessun Materiale"));
             }
-            t2.Items.AddRange(lst3.ToArray());
-            dgv[1, 1] = t2;
+            cellMateriale.Items.AddRange(materiali.ToArray());
+            dgv[1, 1] = cellMateriale;
             // A stored material missing from the list is replaced by the first entry, and that
             // entry is saved on OK.
-            if (lst3.Contains(junc.Material))
+            if (materiali.Contains(junc.Material))
             {
                 dgv[1, 1].Value = junc.Material;
             }
             else
             {
-                dgv[1, 1].Value = lst3[0];
+                dgv[1, 1].Value = materiali[0];
             }
 
             dgv[0, 2] = new DataGridViewTextBoxCell();
@@ -459,16 +457,16 @@ namespace Quatania.PaletteNets
             dgv[1, 2].Value = junc.Descrizione;
             dgv[1, 2].Style = s_valore;
 
-            DataGridViewButtonCell t3 = new DataGridViewButtonCell();
-            t3.Value = diz.TrMsg("OK");
-            t3.FlatStyle = FlatStyle.Flat;
-            dgv[0, 3] = t3;
+            DataGridViewButtonCell cellOK = new DataGridViewButtonCell();
+            cellOK.Value = diz.TrMsg("OK");
+            cellOK.FlatStyle = FlatStyle.Flat;
+            dgv[0, 3] = cellOK;
             dgv[0, 3].Style = s_button;
 
-            DataGridViewButtonCell t4 = new DataGridViewButtonCell();
-            t4.Value = diz.TrMsg("Annulla");
-            t4.FlatStyle = FlatStyle.Flat;
-            dgv[1, 3] = t4;
+            DataGridViewButtonCell cellAnnulla = new DataGridViewButtonCell();
+            cellAnnulla.Value = diz.TrMsg("Annulla");
+            cellAnnulla.FlatStyle = FlatStyle.Flat;
+            dgv[1, 3] = cellAnnulla;
             dgv[1, 3].Style = s_button;
 
             // The height fits the rows exactly, because headers are hidden and the form has no
@@ -491,14 +489,14 @@ namespace Quatania.PaletteNets
             dgv[0, 0].ReadOnly = true;
             dgv[0, 0].Style = s_campo;
 
-            DataGridViewComboBoxCell t = new DataGridViewComboBoxCell();
-            t.Items.AddRange(new string[] { diz.TrMsg("Rettangolare"), diz.TrMsg("Circolare") });
+            DataGridViewComboBoxCell cellForma = new DataGridViewComboBoxCell();
+            cellForma.Items.AddRange(new string[] { diz.TrMsg("Rettangolare"), diz.TrMsg("Circolare") });
             if (junc.Shape == CdJunction.JUNCTION_SHAPE.RECTANGLE)
-                t.Value = diz.TrMsg("Rettangolare");
+                cellForma.Value = diz.TrMsg("Rettangolare");
             else
-                t.Value = diz.TrMsg("Circolare");
-            t.FlatStyle = FlatStyle.Flat;
-            dgv[1, 0] = t;
+                cellForma.Value = diz.TrMsg("Circolare");
+            cellForma.FlatStyle = FlatStyle.Flat;
+            dgv[1, 0] = cellForma;
             dgv[1, 0].Style = s_valore;
 
             dgv[0, 1] = new DataGridViewTextBoxCell();
@@ -506,23 +504,23 @@ namespace Quatania.PaletteNets
             dgv[0, 1].ReadOnly = true;
             dgv[0, 1].Style = s_campo;
 
-            DataGridViewComboBoxCell t2 = new DataGridViewComboBoxCell();
-            t2.FlatStyle = FlatStyle.Flat;
-            t2.Style = s_valore;
-            var lst3 = cdmat.Materials.Where(mat => mat.Category == cdmat.GetCDRetiTecnologicheCategory()).Select(u => u.Name).ToList();
-            if (lst3.Count() == 0)
+            DataGridViewComboBoxCell cellMateriale = new DataGridViewComboBoxCell();
+            cellMateriale.FlatStyle = FlatStyle.Flat;
+            cellMateriale.Style = s_valore;
+            var materiali = cdmat.Materials.Where(mat => mat.Category == cdmat.GetCDRetiTecnologicheCategory()).Select(u => u.Name).ToList();
+            if (materiali.Count() == 0)
             {
-                lst3.Add(diz.TrMsg("Nessun Materiale"));
+                materiali.Add(diz.TrMsg("Nessun Materiale"));
             }
-            t2.Items.AddRange(lst3.ToArray());
-            dgv[1, 1] = t2;
-            if (lst3.Contains(junc.Material))
+            cellMateriale.Items.AddRange(materiali.ToArray());
+            dgv[1, 1] = cellMateriale;
+            if (materiali.Contains(junc.Material))
             {
                 dgv[1, 1].Value = junc.Material;
             }
             else
             {
-                dgv[1, 1].Value = lst3[0];
+                dgv[1, 1].Value = materiali[0];
             }
 
             // The loop stops before the last row, which is left for the buttons.
@@ -569,16 +567,16 @@ namespace Quatania.PaletteNets
             dgv[1, row].Value = junc.BaseThick.ToString(decMask, ci);
             row++;
 
-            DataGridViewButtonCell t3 = new DataGridViewButtonCell();
-            t3.Value = diz.TrMsg("OK");
-            t3.FlatStyle = FlatStyle.Flat;
-            dgv[0, row] = t3;
+            DataGridViewButtonCell cellOK = new DataGridViewButtonCell();
+            cellOK.Value = diz.TrMsg("OK");
+            cellOK.FlatStyle = FlatStyle.Flat;
+            dgv[0, row] = cellOK;
             dgv[0, row].Style = s_button;
 
-            DataGridViewButtonCell t4 = new DataGridViewButtonCell();
-            t4.Value = diz.TrMsg("Annulla");
-            t4.FlatStyle = FlatStyle.Flat;
-            dgv[1, row] = t4;
+            DataGridViewButtonCell cellAnnulla = new DataGridViewButtonCell();
+            cellAnnulla.Value = diz.TrMsg("Annulla");
+            cellAnnulla.FlatStyle = FlatStyle.Flat;
+            dgv[1, row] = cellAnnulla;
             dgv[1, row].Style = s_button;
 
             Height = dgv.RowCount * dgv.RowTemplate.Height + 5;
@@ -601,11 +599,11 @@ namespace Quatania.PaletteNets
             dgv[0, row].ReadOnly = true;
             dgv[0, row].Style = s_campo;
 
-            DataGridViewComboBoxCell t = new DataGridViewComboBoxCell();
-            t.FlatStyle = FlatStyle.Flat;
-            t.Style = s_valore;
-            t.Items.AddRange(new string[] { diz.TrMsg("Tubazione"), diz.TrMsg("Infrastruttura") });
-            dgv[1, row] = t;
+            DataGridViewComboBoxCell cellTipo = new DataGridViewComboBoxCell();
+            cellTipo.FlatStyle = FlatStyle.Flat;
+            cellTipo.Style = s_valore;
+            cellTipo.Items.AddRange(new string[] { diz.TrMsg("Tubazione"), diz.TrMsg("Infrastruttura") });
+            dgv[1, row] = cellTipo;
             if (link.LinkType == CdLink.LINK_TYPE.PIPE)
                 dgv[1, row].Value = diz.TrMsg("Tubazione");
             else
@@ -617,23 +615,23 @@ namespace Quatania.PaletteNets
             dgv[0, row].ReadOnly = true;
             dgv[0, row].Style = s_campo;
 
-            DataGridViewComboBoxCell t2 = new DataGridViewComboBoxCell();
-            t2.FlatStyle = FlatStyle.Flat;
-            t2.Style = s_valore;
-            var lst3 = cdmat.Materials.Where(mat => mat.Category == cdmat.GetCDRetiTecnologicheCategory()).Select(u => u.Name).ToList();
-            if (lst3.Count() == 0)
+            DataGridViewComboBoxCell cellMateriale = new DataGridViewComboBoxCell();
+            cellMateriale.FlatStyle = FlatStyle.Flat;
+            cellMateriale.Style = s_valore;
+            var materiali = cdmat.Materials.Where(mat => mat.Category == cdmat.GetCDRetiTecnologicheCategory()).Select(u => u.Name).ToList();
+            if (materiali.Count() == 0)
             {
-                lst3.Add(diz.TrMsg("Nessun Materiale"));
+                materiali.Add(diz.TrMsg("Nessun Materiale"));
             }
-            t2.Items.AddRange(lst3.ToArray());
-            dgv[1, row] = t2;
-            if (lst3.Contains(link.Material))
+            cellMateriale.Items.AddRange(materiali.ToArray());
+            dgv[1, row] = cellMateriale;
+            if (materiali.Contains(link.Material))
             {
                 dgv[1, row].Value = link.Material;
             }
             else
             {
-                dgv[1, row].Value = lst3[0];
+                dgv[1, row].Value = materiali[0];
             }
 
             row++;
@@ -641,18 +639,18 @@ namespace Quatania.PaletteNets
             dgv[0, row].Value = diz.TrMsg("Sezioni utente");
             dgv[0, row].ReadOnly = true;
             dgv[0, row].Style = s_campo;
-            DataGridViewButtonCell t7 = new DataGridViewButtonCell();
+            DataGridViewButtonCell cellSezione = new DataGridViewButtonCell();
             if (link.SezioneUtente == "")
             {
-                t7.Value = "...";
+                cellSezione.Value = "...";
             }
             else
             {
                 string desc = link.DescrizioneSezUtente();
-                t7.Value = desc;
+                cellSezione.Value = desc;
             }
-            t7.FlatStyle = FlatStyle.Flat;
-            dgv[1, row] = t7;
+            cellSezione.FlatStyle = FlatStyle.Flat;
+            dgv[1, row] = cellSezione;
             dgv[1, row].Style = s_button;
 
             row++;
@@ -711,16 +709,16 @@ namespace Quatania.PaletteNets
             row++;
 
             
-            DataGridViewButtonCell t5 = new DataGridViewButtonCell();
-            t5.Value = diz.TrMsg("OK");
-            t5.FlatStyle = FlatStyle.Flat;
-            dgv[0, row] = t5;
+            DataGridViewButtonCell cellOK = new DataGridViewButtonCell();
+            cellOK.Value = diz.TrMsg("OK");
+            cellOK.FlatStyle = FlatStyle.Flat;
+            dgv[0, row] = cellOK;
             dgv[0, row].Style = s_button;
 
-            DataGridViewButtonCell t6 = new DataGridViewButtonCell();
-            t6.Value = diz.TrMsg("Annulla");
-            t6.FlatStyle = FlatStyle.Flat;
-            dgv[1, row] = t6;
+            DataGridViewButtonCell cellAnnulla = new DataGridViewButtonCell();
+            cellAnnulla.Value = diz.TrMsg("Annulla");
+            cellAnnulla.FlatStyle = FlatStyle.Flat;
+            dgv[1, row] = cellAnnulla;
             dgv[1, row].Style = s_button;
 
             Height = dgv.RowCount * dgv.RowTemplate.Height + 5;

@@ -59,11 +59,9 @@ namespace Quatania.PaletteNets
 
         private void b_fittingType_Click(object sender, EventArgs e)
         {
-            Point loc;
-            loc = default(Point);
             // The button's location is relative to its group box, so it is converted through that
             // box. The picker then opens just right of the button.
-            loc = gb_caratteristiche.PointToScreen(b_fittingType.Location);
+            Point loc = gb_caratteristiche.PointToScreen(b_fittingType.Location);
             loc.X += b_fittingType.Width;
             FormFitting _form = new FormFitting(diz, netman.NetFittings[net.Tipo], false, selectedFitting);
             _form.Location = loc;

@@ -42,7 +42,7 @@ namespace Quatania.PaletteNets
 
             Init();
 
-            FormClosing += FormMultiEditJunc_FormClosing;
+            FormClosing += FormMultiEditLink_FormClosing;
 
             tb_diametro.Validating += Tb_Validating;
             tb_numEl.Validating += Tb_Validating;
@@ -88,7 +88,7 @@ namespace Quatania.PaletteNets
         /// </summary>
         private void Tb_Validating(object sender, System.ComponentModel.CancelEventArgs e)
         {
-            double num = 0;
+            double val = 0;
             toolTip.AutoPopDelay = 3000;
             toolTip.InitialDelay = 500;
             toolTip.IsBalloon = false;
@@ -99,13 +99,13 @@ namespace Quatania.PaletteNets
             {
                 if (tb_offsetIN.Text != "")
                 {
-                    if (!double.TryParse(tb_offsetIN.Text, out num))
+                    if (!double.TryParse(tb_offsetIN.Text, out val))
                     {
                         e.Cancel = true;
                         return;
                     }
 
-                    if (num < 0)
+                    if (val < 0)
                     {
                         e.Cancel = true;
                         return;
@@ -128,7 +128,7 @@ namespace Quatania.PaletteNets
 
                     // The start offset is checked against the first junction of each link, and the
                     // end offset against the second.
-                    if (ControllaOffset(num, diam, true, thick)==0)
+                    if (ControllaOffset(val, diam, true, thick)==0)
                     {
                         toolTip.Show(diz.TrMsg("Il valore non è compatibile con la minima altezza dei nodi collegati!"), tb_offsetIN, 3000);
                         e.Cancel = true;
@@ -140,13 +140,13 @@ namespace Quatania.PaletteNets
             {
                 if (tb_offsetOUT.Text != "")
                 {
-                    if (!double.TryParse(tb_offsetOUT.Text, out num))
+                    if (!double.TryParse(tb_offsetOUT.Text, out val))
                     {
                         e.Cancel = true;
                         return;
                     }
 
-                    if (num < 0)
+                    if (val < 0)
                     {
                         e.Cancel = true;
                         return;
@@ -165,7 +165,7 @@ namespace Quatania.PaletteNets
                         thick = Convert.ToDouble(tb_spessore.Text);
                     }
 
-                    if (ControllaOffset(num, diam, false, thick) == 0)
+                    if (ControllaOffset(val, diam, false, thick) == 0)
                     {
                         toolTip.Show(diz.TrMsg("Il valore non è compatibile con la minima altezza dei nodi collegati!"), tb_offsetOUT, 3000);
                         e.Cancel = true;
@@ -177,15 +177,15 @@ namespace Quatania.PaletteNets
             {
                 if (tb_numEl.Text != "")
                 {
-                    int num2 = 0;
+                    int numEl = 0;
 
-                    if(!int.TryParse(tb_numEl.Text, out num2))
+                    if(!int.TryParse(tb_numEl.Text, out numEl))
                     {
                         e.Cancel = true;
                         return;
                     }
 
-                    if (num2 <= 0)
+                    if (numEl <= 0)
                     {
                         e.Cancel = true;
                         return;
@@ -196,13 +196,13 @@ namespace Quatania.PaletteNets
             {
                 if (tb_diametro.Text != "")
                 {
-                    if (!double.TryParse(tb_diametro.Text, out num))
+                    if (!double.TryParse(tb_diametro.Text, out val))
                     {
                         e.Cancel = true;
                         return;
                     }
 
-                    if (num < 0)
+                    if (val < 0)
                     {
                         e.Cancel = true;
                         return;
@@ -230,7 +230,7 @@ namespace Quatania.PaletteNets
                         thick = Convert.ToDouble(tb_spessore.Text);
                     }
 
-                    if (ControllaDiametro(num, offINCurr, offOUTCurr, thick) == 0)
+                    if (ControllaDiametro(val, offINCurr, offOUTCurr, thick) == 0)
                     {
                         toolTip.Show(diz.TrMsg("Il valore non è compatibile con la minima altezza dei nodi collegati!"), tb_diametro, 3000);
                         e.Cancel = true;
@@ -242,13 +242,13 @@ namespace Quatania.PaletteNets
             {
                 if (tb_spessore.Text != "")
                 {
-                    if (!double.TryParse(tb_spessore.Text, out num))
+                    if (!double.TryParse(tb_spessore.Text, out val))
                     {
                         e.Cancel = true;
                         return;
                     }
 
-                    if (num <= 0)
+                    if (val <= 0)
                     {
                         e.Cancel = true;
                         return;
@@ -257,14 +257,14 @@ namespace Quatania.PaletteNets
             }
         }
 
-        private void FormMultiEditJunc_FormClosing(object sender, FormClosingEventArgs e)
+        private void FormMultiEditLink_FormClosing(object sender, FormClosingEventArgs e)
         {
             // Any other result leaves the links untouched.
             if (DialogResult == DialogResult.OK)
             {
                 // Counts the properties actually entered. When none is entered, nothing is updated
                 // or redrawn.
-                int num = 0;
+                int modifiche = 0;
 
                 NetSettings ns = netman.NetworksSettings[net.Tipo];
                 int ndec = netman.Settings.NumDec;
@@ -274,26 +274,26 @@ namespace Quatania.PaletteNets
                 {
                     double val = Convert.ToDouble(tb_diametro.Text);
                     rami.ForEach(t => t.Diameter = val);
-                    num++;
+                    modifiche++;
                 }
 
                 if (tb_spessore.Text != "")
                 {
                     double val = Convert.ToDouble(tb_spessore.Text);
                     rami.ForEach(t => t.Thickness = val);
-                    num++;
+                    modifiche++;
                 }
 
                 if (tb_numEl.Text != "")
                 {
                     rami.ForEach(t => t.NumParallelPipes = Convert.ToInt32(tb_numEl.Text));
-                    num++;
+                    modifiche++;
                 }
 
                 if(cb_material.Text != "")
                 {
                     rami.ForEach(t => t.Material = cb_material.Text);
-                    num++;
+                    modifiche++;
                 }
 
                 // The text is stored as Equipment whichever label the box showed, unless the blank
@@ -301,29 +301,29 @@ namespace Quatania.PaletteNets
                 if(tb_desc.Enabled && tb_desc.Text != "")
                 {
                     rami.ForEach(t => t.Equipment = tb_desc.Text);
-                    num++;
+                    modifiche++;
                 }
 
-                // cb_tipo.Text is empty only for the blank entry. Index 1 (pipe) becomes LINK_TYPE
-                // 0 and index 2 (infrastructure) becomes 1.
+                // cb_tipo.Text is empty only for the blank entry. Index 1 (pipe) becomes PIPE and
+                // index 2 (infrastructure) becomes INFRASTRUCTURE.
                 if(cb_tipo.Text != "")
                 {
-                    rami.ForEach(t => t.LinkType = (CdLink.LINK_TYPE)(cb_tipo.SelectedIndex == 1 ? 0 : 1));
-                    num++;
+                    rami.ForEach(t => t.LinkType = cb_tipo.SelectedIndex == 1 ? CdLink.LINK_TYPE.PIPE : CdLink.LINK_TYPE.INFRASTRUCTURE);
+                    modifiche++;
                 }
 
                 if(tb_offsetIN.Text != "")
                 {
                     double val = Convert.ToDouble(tb_offsetIN.Text);
                     rami.ForEach(t => t.OffsetIN = val);
-                    num++;
+                    modifiche++;
                 }
 
                 if (tb_offsetOUT.Text != "")
                 {
                     double val = Convert.ToDouble(tb_offsetOUT.Text);
                     rami.ForEach(t => t.OffsetOUT = val);
-                    num++;
+                    modifiche++;
                 }
 
                 // SelectedValue is the LineType "nome" bound in Init, while Text is its
@@ -331,10 +331,10 @@ namespace Quatania.PaletteNets
                 if (cb_tipolinea.Text != "")
                 {
                     rami.ForEach(t => t.TipoLinea = (string)cb_tipolinea.SelectedValue);
-                    num++;
+                    modifiche++;
                 }
 
-                if (num > 0)
+                if (modifiche > 0)
                 {
                     // Links are updated with the current document locked. The lock is released
                     // before the labels of all edited links are redrawn in one call.
