@@ -1,5 +1,4 @@
 using System;
-using System.Runtime.InteropServices;
 
 namespace Quatania.CDFoundationMix
 {
@@ -31,7 +30,7 @@ namespace Quatania.CDFoundationMix
 			return getICDObjectWrapper(Module1.lp(type));
 		}
 
-		protected virtual void Dispose([MarshalAs(UnmanagedType.U1)] bool disposing)
+		protected virtual void Dispose(bool disposing)
 		{
 			// Release runs only on an explicit Dispose call.
 			if (disposing)
